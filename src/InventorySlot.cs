@@ -1,0 +1,41 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>
+/// A slot's item is its first child. A drop on an empty slot reparents the dragged object, and a
+/// drop on a filled slot goes to JoinItems.
+/// </summary>
+public class InventorySlot : MonoBehaviour, IDropHandler
+{
+    public GameObject item
+    {
+        get
+        {
+            if (transform.childCount > 0)
+            {
+                return transform.GetChild(0).gameObject;
+            }
+
+            return null;
+        }
+    }
+
+    public void OnDrop(PointerEventData eventData)
+    {
+        if (!item)
+        {
+            Debug.Log("itemBeingDragged - " + InventoryDragHandler.itemBeingDragged.name);
+            InventoryDragHandler.itemBeingDragged.transform.SetParent(transform);
+        }
+        else
+        {
+            JoinItems(item, InventoryDragHandler.itemBeingDragged);
+        }
+    }
+
+    void JoinItems(GameObject go1, GameObject go2)
+    {
+        Debug.Log("Do join of " + go1 + " + " + go2);
+    }
+}
