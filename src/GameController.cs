@@ -919,7 +919,7 @@ public class GameController : MonoBehaviour
 
     [Header("Крафт объектов")]
     public Creator creator;
-    public BuildSaver buildsaver;
+    public BuildSaverFile buildsaver;
     #endregion
 
     #region UIControllers 

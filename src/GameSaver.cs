@@ -202,9 +202,8 @@ public class GameSaver : MonoBehaviour
 		InventoryHotPanel ihp = InventoryHotPanel.Instance;
 
 		int fastCount = PlayerPrefs.GetInt("FastAccessCount", 0);
-		// The loop starts at 1 while SaveAll writes slots from 0. Indexing itemsDictionary throws
-		// if a saved key is no longer in the backpack.
-		for(int i = 1; i < fastCount; i++)
+		// Indexing itemsDictionary throws if a saved key is no longer in the backpack.
+		for(int i = 0; i < fastCount; i++)
 		{
 			string _key = PlayerPrefs.GetString("FastAccess" + i, string.Empty);
 			InventoryHotPanel.Instance.AddItem(InventoryBackpack.Instance.itemsDictionary[_key]);

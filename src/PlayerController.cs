@@ -69,8 +69,7 @@ public class PlayerController : MonoBehaviour {
 	public void Win(){
 		this.isActive = false;
 		Debug.LogWarning("YOU WIN!");
-		// Win shows the same ScreenLose object as Lose.
-		GameController.Instance.ScreenLose.SetActive(true);
+		GameController.Instance.ScreenWin.SetActive(true);
 		GameController.Instance.HideJOY();
 		// A timeScale of 0 freezes physics and scaled time until something resets it.
 		Time.timeScale = 0;

@@ -367,7 +367,7 @@ public class PlayerData : MonoBehaviour
     public void UpdateStats()
     {
         UpdateHealth();
-        if (gameState == GameState.Normal)
+        if (gameState == GameState.Play)
         {
             if (useEnergy)
             {
@@ -474,7 +474,7 @@ public class PlayerData : MonoBehaviour
             }
         }
         
-        // These clamp and redraw on every call, even outside GameState.Normal.
+        // These clamp and redraw on every call, even outside GameState.Play.
         UpdateEnergy();
         UpdateMaxEnergy();
         UpdateFulness();
