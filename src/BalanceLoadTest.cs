@@ -27,13 +27,15 @@ public class BalanceLoadTest : MonoBehaviour {
 
     private void OnEnable() {
         loadingPanel.SetActive(true);
-        // The listener is registered in OnEnable and removed in OnDisable so a disabled screen
+        // The listeners are registered in OnEnable and removed in OnDisable so a disabled screen
         // gets no callbacks.
         MbWuYt782321ln2486cHBlHr.AddOnLoadListener(OnAdsLoad);
+        oJexqTuf402jNad2498Loc4157wWVgSrKJeHl.AddOnLoadListener(OnLoad);
     }
 
     private void OnDisable() {
         MbWuYt782321ln2486cHBlHr.RemoveOnLoadListener(OnAdsLoad);
+        oJexqTuf402jNad2498Loc4157wWVgSrKJeHl.RemoveOnLoadListener(OnLoad);
     }
 
     private void OnAdsLoad(bool ok) {

@@ -84,6 +84,11 @@ public class FlurryTracker : MonoBehaviour
 				});
 	}
 
+	public void GoldEarnedShop()
+	{
+		pSetEventStr("Gold Earned Shop");
+	}
+
 	public void pBeginTimedEvent(string str)
 	{
 		MonoSingleton<Flurry>.Instance.BeginLogEvent(str);

@@ -159,7 +159,7 @@ public class GameController : MonoBehaviour
         ScreenLose.SetActive(false);
         
         Debug.Log("RELOAD");
-        EventTracker.Instance.pSetEventStr("Reward Continue Earned");
+        FlurryTracker.Instance.pSetEventStr("Reward Continue Earned");
         SetPause(false);
     }
     public void RestartWithAds()
@@ -180,12 +180,12 @@ public class GameController : MonoBehaviour
         if (rewardType == 0)
         {
             GimmeMoney((int)RewardedAdManager.GetDelayBetweenLastAd("reward0", false));
-            FlurryWrapper.Instance.GoldEarnedShop();
+            FlurryTracker.Instance.GoldEarnedShop();
         }
         else if (rewardType == 1)
         {
             GimmeMoney((int)RewardedAdManager.GetDelayBetweenLastAd("reward1", false));
-            EventTracker.Instance.pSetEventStr("Reward No Money Earned");
+            FlurryTracker.Instance.pSetEventStr("Reward No Money Earned");
         }
         else if (rewardType == 2)
         {
@@ -234,7 +234,7 @@ public class GameController : MonoBehaviour
     /// </summary>
     public void CraftItem(Recipe craftingRecipe)
     {
-        EventTracker.Instance.pSetEventKeyVal("Craft Item", craftingRecipe.result.ToString());
+        FlurryTracker.Instance.pSetEventKeyVal("Craft Item", craftingRecipe.result.ToString());
         LootTheItem(craftingRecipe.result.itemID, craftingRecipe.resultCount);
         if (canloot)
         {
@@ -311,7 +311,7 @@ public class GameController : MonoBehaviour
         }
 
 
-        EventTracker.Instance.pSetEventKeyVal("Build Item", type.ToString());
+        FlurryTracker.Instance.pSetEventKeyVal("Build Item", type.ToString());
         CloseInventory();
         return go;
     }
@@ -433,7 +433,7 @@ public class GameController : MonoBehaviour
                         }
                         LootTheItem(attempt.item, attempt.minCount);
                         itemLoot.TakeItem(idxstart);
-                        EventTracker.Instance.pSetEventKeyVal("Harvest Item", attempt.item.ToString());
+                        FlurryTracker.Instance.pSetEventKeyVal("Harvest Item", attempt.item.ToString());
 
                     }
                     if (killAfterLoot)

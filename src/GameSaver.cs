@@ -29,7 +29,7 @@ public class GameSaver : MonoBehaviour
 
 		pd.playerXP = PlayerPrefs.GetInt ("playerXP", 0);
 		pd.playerLVL = PlayerPrefs.GetInt ("playerLVL", 1);
-		EventTracker.Instance.pSetEventStr("Start Level 0");
+		FlurryTracker.Instance.pSetEventStr("Start Level 0");
 		
 		int[] XPg = {0, 100, 300, 650, 1200, 2000, 3100, 4550, 6400, 8700, 11500, 61500};
 		

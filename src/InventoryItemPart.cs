@@ -204,19 +204,19 @@ public class InventoryItemPart : InventoryItem
 
 	public void Eat()
 	{
-		AppMetrica.Instance.pSetEventKeyVal("Use Item", type.ToString());
+		FlurryTracker.Instance.pSetEventKeyVal("Use Item", type.ToString());
 		GameController.Instance.Eat(type);
 	}
 
 	public void Use()
 	{
-		AppMetrica.Instance.pSetEventKeyVal("Use Item", type.ToString());
+		FlurryTracker.Instance.pSetEventKeyVal("Use Item", type.ToString());
 		GameController.Instance.CreateItem(type);
 	}
 
 	public void Equip()
 	{
-		AppMetrica.Instance.pSetEventKeyVal("Use Item", type.ToString());
+		FlurryTracker.Instance.pSetEventKeyVal("Use Item", type.ToString());
 		GameController.Instance.Equip(type);
 	}
 
@@ -279,7 +279,7 @@ public class InventoryItemPart : InventoryItem
 			keyValuePair.Value.gameObject.SetActive(value: false);
 			InventoryEquipped.Instance.itemsDictionary.ElementAt(0).Value.gameObject.SetActive(value: true);
 			InventoryBackpack.Instance.CheckAllCrystals();
-			AppMetrica.Instance.pSetEventKeyVal("Use Item", type.ToString());
+			FlurryTracker.Instance.pSetEventKeyVal("Use Item", type.ToString());
 			GameController.Instance.Equip(weapon.itemType);
 			Debug.Log("cast spell on " + weapon.itemType);
 		}

@@ -57,7 +57,7 @@ public class PlayerController : MonoBehaviour {
 		this.isActive = false;
 		Debug.LogWarning("YOU DIE!");
 		GameObject.Find("sndDie").GetComponent<AudioSource>().Play();
-		AnalyticsManager.Instance.pSetEventKeyVal("Death", reason);
+		FlurryTracker.Instance.pSetEventKeyVal("Death", reason);
 		// Death always ends in the lose screen with time frozen.
 		this.Lose();
 	}

@@ -341,7 +341,7 @@ public class PlayerData : MonoBehaviour
             playerXPtogetLVL = xpList[playerLVL];
             playerXPtogetLVLprev = xpList[playerLVL-1];
             SkillController.Instance.availibleSkills += 1;
-            AnalyticsManager.Instance.pSetEventKeyVal("Reach XP Level", playerLVL.ToString());
+            FlurryTracker.Instance.pSetEventKeyVal("Reach XP Level", playerLVL.ToString());
         }
 
         // The bars show XP within the current level. At level 3 with 400 XP the bar reads 100 of

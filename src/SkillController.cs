@@ -150,7 +150,7 @@ public class SkillController : MonoBehaviour
     {
         skill.level++;
         
-        AnalyticsManager.Instance.pSetEventNameKeyVal("Skill", skill.name, skill.level.ToString());
+        FlurryTracker.Instance.pSetEventNameKeyVal("Skill", skill.name, skill.level.ToString());
         print(" new level " + skill.skillType+":"+skill.level);
         // Health and Stamina each add 10 to max health, and Starve adds 10 to max fulness. Other
         // types only gain the level.

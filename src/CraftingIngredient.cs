@@ -1,0 +1,6 @@
+[System.Serializable]
+public class CraftingIngredient
+{
+    public GeneralItem type;
+    public int count;
+}

@@ -1,0 +1,7 @@
+public enum ItemClass
+{
+    Weapon,
+    Clothes,
+    Food,
+    Others
+}

@@ -1,0 +1,12 @@
+public enum ItemUsingType
+{
+    None,
+    Loot,
+    Poot,
+    Eat,
+    Use,
+    Equip,
+    PlayPhrase,
+    Wear,
+    Enchant
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class LootElement
+{
+    public string type;
+    public int count;
+}

@@ -1,0 +1,14 @@
+public enum Quest
+{
+    CraftFoundation,
+    CraftWall,
+    CraftRoof,
+    FindStar,
+    SleepOnBed,
+    GetToBoat,
+    FindChest,
+    CollectWood,
+    CollectStone,
+    CollectFiber,
+    GetMeat
+}

@@ -1,0 +1,8 @@
+public enum RecipeList
+{
+    Buildings,
+    Tools,
+    Clothes,
+    Food,
+    Others
+}

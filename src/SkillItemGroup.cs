@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+[System.Serializable]
+public class SkillItemGroup
+{
+    public Skills skillType;
+    public List<GeneralItem> items;
+}

@@ -1,0 +1,10 @@
+public enum Skills
+{
+    Clothier,
+    Health,
+    Stamina,
+    Starve,
+    Cooking,
+    Building,
+    Squirrel
+}

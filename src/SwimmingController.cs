@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// On the player: inWater while it is below the water surface.
+/// </summary>
+public class SwimmingController : MonoBehaviour
+{
+    public GameObject JumpButton;
+    public bool inWater;
+
+    void Update()
+    {
+        inWater = transform.position.y < GameController.Instance.wttr.position.y;
+    }
+}
