@@ -18,8 +18,7 @@ namespace UnityStandardAssets.Characters.FirstPerson
             float horizontal = CrossPlatformInputManager.GetAxis("Horizontal");
             float vertical = CrossPlatformInputManager.GetAxis("Vertical");
             isMoving = horizontal != 0f || vertical != 0f;
-            Vector3 right = transform.rotation * new Vector3(1f, 0f, 0f);
-            transform.position += (transform.forward * vertical + right * horizontal) * m_WalkSpeed * Time.deltaTime;
+            transform.position += (transform.forward * vertical + transform.right * horizontal) * m_WalkSpeed * Time.deltaTime;
         }
 
         public void UpdateCameraPosition(float speed)
