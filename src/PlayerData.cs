@@ -459,7 +459,7 @@ public class PlayerData : MonoBehaviour
             {
                 healthInfoTimer -= Time.deltaTime;
 
-                if (healthInfoTimer < 0)
+                if (healthInfoTimer <= 0)
                 {
                     healthInfoTimer = LOW_HEALTH_INFO_TIME;
                     if (healthCurrent < 20f)

@@ -131,7 +131,7 @@ namespace UnityEngine
             Time.deltaTime = (float)dt;
             Time.t += dt;
             for (int i = 0; i < comps.Count; i++)
-                if (comps[i] is MonoBehaviour mb && mb.awoken && !mb.started && mb.isActiveAndEnabled)
+                if (comps[i] is MonoBehaviour mb && mb.awoken && !mb.started && mb.isActiveAndEnabled && !doomed.Contains(mb) && !doomed.Contains(mb.gameObject))
                 {
                     mb.started = true;
                     Send(mb, "Start");
