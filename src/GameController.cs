@@ -534,6 +534,9 @@ public class GameController : MonoBehaviour
                 RecipesWindow.Instance.UpdateAvailability();
             if (!hidden)
                 lootJournal.AddText(ItemsSetup.Instance.GetName(type) + " +" + count.ToString(), ItemsSetup.Instance.GetItemSprite(type), String.Empty);
+            // Items restored from a save (hidden) were not collected now, so no quest counts them.
+            if (hidden)
+                return;
 
             // Mission checks compare the item's display name, and they fire once per unit. For
             // example, 3 wood sends CollectWood three times.
