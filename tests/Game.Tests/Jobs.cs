@@ -414,6 +414,8 @@ public class Jobs
         G.GC.saver.SaveAll();
         G.Reload();
         mc = G.GC.missionController;
+        Assert.False(G.On("MissionWinWindow"));
+        Assert.StartsWith("Shelter 0/3", G.Mission);
         Assert.Equal(1, mc.currentMissionNumber);
         Assert.True(mc.missions[0].done);
         Assert.False(mc.missions[1].done);
