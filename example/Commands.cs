@@ -14,7 +14,7 @@ namespace Example;
 public class Commands
 {
     public const string Help = "commands: frames N, seconds S, scene NAME, click OBJECT METHOD [ARG], press OBJECT, enter|leave OBJECT [OTHER], " +
-        "drag OBJECT SLOT, axis NAME VALUE, screen, show OBJECT [FIELD], items, prefs KEY, quit";
+        "drag OBJECT SLOT, axis NAME VALUE, screen, show OBJECT [FIELD], items, prefs KEY, sdk EVENT, vpn CHOICE, quit";
 
     readonly TextWriter output;
 
@@ -104,6 +104,17 @@ public class Commands
                     string k = w[1];
                     Say(k + (!PlayerPrefs.HasKey(k) ? " is not set" : " = " + (PlayerPrefs.GetString(k, null) ?? (PlayerPrefs.GetInt(k, int.MinValue) != int.MinValue
                         ? PlayerPrefs.GetInt(k).ToString() : PlayerPrefs.GetFloat(k).ToString(CultureInfo.InvariantCulture)))));
+                    break;
+                case "sdk/2":
+                    int before = AndroidJavaClass.Calls.Count;
+                    gyMzZ6850k2483MPPtuKC2845VKWJsip.Dispatch(w[1]);
+                    Say("sdk raised " + w[1] + "; android calls: " + string.Join("; ", AndroidJavaClass.Calls.Skip(before)));
+                    break;
+                case "vpn/2":
+                    Action<bool> heard = ok => Say("Hola hands on consent " + ok);
+                    Hola.SubscribeSelectionListener(heard);
+                    try { io.topvpn.vpn_api.api.selection_listener((int)Num(w[1])); }
+                    finally { Hola.UnsubscribeSelectionListener(heard); }
                     break;
                 default:
                     Say("unknown command or wrong arguments: " + line.Trim() + "; " + Help);
