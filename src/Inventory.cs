@@ -82,6 +82,14 @@ public class Inventory : MonoBehaviour
         }
     }
 
+    public void RemoveAll()
+    {
+        foreach (string type in new List<string>(itemsDictionary.Keys))
+        {
+            RemoveItem(type, GetItemCount(type));
+        }
+    }
+
     /// <summary>
     /// A view left in a slot that is now off moves to a free slot, when there is one.
     /// </summary>

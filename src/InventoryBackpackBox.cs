@@ -22,10 +22,7 @@ public class InventoryBackpackBox : Inventory
 
     public void GatherAllitem()
     {
-        foreach (string type in new List<string>(itemsDictionary.Keys))
-        {
-            RemoveItem(type, GetItemCount(type));
-        }
+        RemoveAll();
         foreach (KeyValuePair<string, InventoryItemParent> kvp in InventoryBackpack.Instance.itemsDictionary)
         {
             UpdateItemCount(kvp.Key, kvp.Value.part.count);

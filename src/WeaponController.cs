@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -62,11 +61,7 @@ public class WeaponController : MonoBehaviour
         currentWeaponId = number;
         currentWeaponType = type;
 
-        InventoryEquipped equipped = InventoryEquipped.Instance;
-        foreach (string key in new List<string>(equipped.itemsDictionary.Keys))
-        {
-            equipped.RemoveItem(key, equipped.GetItemCount(key));
-        }
-        equipped.UpdateItemCount(type, 1);
+        InventoryEquipped.Instance.RemoveAll();
+        InventoryEquipped.Instance.UpdateItemCount(type, 1);
     }
 }
