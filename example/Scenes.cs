@@ -399,6 +399,9 @@ public static class Scenes
         RecipeDetails details = Add<RecipeDetails>("RecipeDetails", craft);
         details.text = details.gameObject.AddComponent<Text>();
         details.recipe = setup.recipes[0];
+        foreach (Recipe r in setup.recipes)
+            Btn("btnRecipe" + char.ToUpper(r.name[0]) + r.name.Substring(1), craft, r.name, () => { details.recipe = r; details.UpdateCount(); });
+        details.btnCraft = Btn("btnCraft", craft, "Craft", () => gc.CraftItem(details.recipe), false);
 
         // the map and the fog of war
         GameObject map = Go("Map", null, false);
@@ -511,11 +514,6 @@ public static class Scenes
         CraftingObject fire = Go("Campfire", new Vector3(2, 0, -2)).AddComponent<CraftingObject>();
         fire.currentType = "fire";
         Box(fire.gameObject, 2);
-        GameObject site = Go("BuildSite", new Vector3(0, 0, 10));
-        site.AddComponent<ReferenceOnMeshFilter>();
-        for (int i = 1; i <= 2; i++)
-            Add<CreatorMeshPlace>("FloorPlace" + i, site).buildMode = buildMode.floor;
-        site.transform.GetChild(1).localPosition = new Vector3(4, 0, 0);
 
         for (int i = 1; i <= 2; i++)
             Go("Tree" + i, new Vector3(i == 1 ? 10 : 200, 0, 10)).tag = "Tree";

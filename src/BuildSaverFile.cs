@@ -149,9 +149,9 @@ public class BuildSaverFile : MonoBehaviour
         for (int i = 0; i < builds.Count; i++)
         {
             GameObject tr = Instantiate(ItemsSetup.Instance.GetPrefab(builds[i].it), builds[i].position, builds[i].rotation);
-            // The dictionary is keyed by the saved ID, not the new object's ID, so later records
-            // still find their root through the stored rootId. A root must come earlier in builds
-            // than the objects parented to it.
+            // While loading, the dictionary is keyed by the saved ID, so later records still find
+            // their root through the stored rootId. A root must come earlier in builds than the
+            // objects parented to it.
             instanceObject.Add(builds[i].go, tr);
             if (instanceObject.ContainsKey(builds[i].rootId))
             {
@@ -175,6 +175,17 @@ public class BuildSaverFile : MonoBehaviour
                 }
             }
             
+        }
+        // Then every record takes its restored object's own ID, the key that AddBuild and ClearBuild use.
+        Dictionary<int, GameObject> bySavedId = instanceObject;
+        instanceObject = new Dictionary<int, GameObject>();
+        foreach (SaveElement element in builds)
+        {
+            if (bySavedId.ContainsKey(element.rootId))
+                element.rootId = bySavedId[element.rootId].GetInstanceID();
+            GameObject restored = bySavedId[element.go];
+            element.go = restored.GetInstanceID();
+            instanceObject.Add(element.go, restored);
         }
     }
 

@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The shown recipe's ingredients as held/needed.
-/// Scene: on the craft window; text; recipe is the one shown (none: nothing is written).
+/// The shown recipe's ingredients as held/needed, and its craft button while they are held.
+/// Scene: on the craft window; text; btnCraft; recipe is the one shown (none: nothing is written).
 /// </summary>
 public class RecipeDetails : MonoBehaviour
 {
@@ -12,6 +12,7 @@ public class RecipeDetails : MonoBehaviour
 
     public Recipe recipe;
     public Text text;
+    public GameObject btnCraft;
 
     private void OnEnable()
     {
@@ -24,6 +25,7 @@ public class RecipeDetails : MonoBehaviour
         {
             return;
         }
+        btnCraft.SetActive(RecipesWindow.CanCraft(recipe));
         string lines = recipe.result.itemName + "\n";
         foreach (CraftingIngredient ingredient in recipe.ingredients)
         {

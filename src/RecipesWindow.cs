@@ -27,7 +27,7 @@ public class RecipesWindow : MonoBehaviour
         text.text = lines;
     }
 
-    static bool CanCraft(Recipe recipe)
+    public static bool CanCraft(Recipe recipe)
     {
         foreach (CraftingIngredient ingredient in recipe.ingredients)
         {

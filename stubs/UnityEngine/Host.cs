@@ -36,6 +36,7 @@ namespace UnityEngine
             AndroidJavaClass.Calls.Clear();
             PlayerPrefs.Forget();
             Time.Reset();
+            Object.nextId = 0;
             activeScene = 0;
             pendingLoad = null;
             building = false;

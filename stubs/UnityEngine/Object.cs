@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        static int nextId;
+        internal static int nextId;
         int id;
         string _name = "";
         internal bool destroyed;

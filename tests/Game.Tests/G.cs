@@ -38,6 +38,14 @@ static class G
         Press("btnTutorOk");
     }
 
+    /// <summary>Quits and starts again on the same data folder.</summary>
+    public static void Restart()
+    {
+        Host.Reset();
+        Example.Scenes.Register();
+        Reload();
+    }
+
     public static void Reload()
     {
         Host.LoadScene("game");

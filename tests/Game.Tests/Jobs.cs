@@ -276,12 +276,17 @@ public class Jobs
         G.Give("stone", 2);
         G.Press("btnInventory");
         Assert.Contains("floor: can craft", G.Txt("Recipes"));
-        G.GC.CraftItem(ItemsSetup.Instance.GetRecipeByName("floor"));
+        G.Press("btnRecipeRope");
+        Assert.Contains("fiber 0/3", G.Txt("RecipeDetails"));
+        Assert.False(G.On("btnCraft"));
+        G.Press("btnRecipeFloor");
+        G.Press("btnCraft");
         Assert.Equal(1, G.Has("floor"));
         Assert.Equal(1, G.Has("wood"));
         Assert.False(G.Pack.HaveItem(G.Id("stone")));
         Assert.Contains("floor: not enough", G.Txt("Recipes"));
         Assert.Contains("wood 1/4", G.Txt("RecipeDetails"));
+        Assert.False(G.On("btnCraft"));
     }
 
     [Fact]
@@ -295,8 +300,7 @@ public class Jobs
         Assert.False(G.On("btnCreatorOk") || G.On("btnCreatorCancel") || G.On("HorizontalSlider") || G.On("VerticalSlider"));
         Assert.Equal(0, G.Has("floor"));
         var floor = G.O("floor(Clone)");
-        Assert.Equal("FloorPlace1", floor.transform.parent.name);
-        Assert.False(G.C<CreatorMeshPlace>("FloorPlace1").isEmpty);
+        Assert.Null(floor.transform.parent);
         Assert.Contains("CraftFoundation 1/1", G.Mission);
         G.Give("wall", 1);
         G.Use("wall");
@@ -307,13 +311,18 @@ public class Jobs
         Assert.Equal(new[] { "floorfloor9", "wallwall17" }, BuildSaverFile.Instance.builds.Select(b => b.it));
         G.AutoSave();
         Assert.Contains("wallwall17", File.ReadAllText(G.File("campain.xml")));
-        G.Reload();
+        G.Restart();
         floor = G.O("floor(Clone)");
         wall = G.O("wall(Clone)");
         Assert.Equal("WallPlaceS", wall.transform.parent.name);
         Assert.Same(floor.transform, wall.transform.parent.parent);
         Assert.False(wall.transform.parent.GetComponent<CreatorMeshPlace>().isEmpty);
-        Assert.Equal(2, BuildSaverFile.Instance.builds.Count);
+        G.Give("roof", 1);
+        G.Use("roof");
+        G.Press("btnCreatorOk");
+        Assert.Equal("RoofPlace", G.O("roof(Clone)").transform.parent.name);
+        Assert.Contains("Explore", G.Mission);
+        Assert.Equal(new[] { "floorfloor9", "wallwall17", "roofroof12" }, BuildSaverFile.Instance.builds.Select(b => b.it));
     }
 
     [Fact]

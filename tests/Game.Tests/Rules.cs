@@ -390,7 +390,7 @@ public class Rules
             G.Press("btnCreatorOk");
         }
         var floors = Host.SceneObjects().Where(o => o.name == "floor(Clone)").ToList();
-        Assert.Equal(new[] { "FloorPlace1", "FloorPlace2", null }, floors.Select(f => f.transform.parent?.name));
+        Assert.All(floors, f => Assert.Null(f.transform.parent));
         Assert.True(G.Near(new Vector3(0, 1, 3), floors[2].transform.position));
         BuildSaverFile.Instance.ClearBuild(floors[2]);
         Assert.Equal(2, BuildSaverFile.Instance.builds.Count);
@@ -404,8 +404,11 @@ public class Rules
     public void APlacedChestKeepsItsLootThroughCampainXml()
     {
         G.Play();
+        G.Give("floor", 1);
         G.Give("box", 1);
         G.Give("apple", 2);
+        G.Use("floor");
+        G.Press("btnCreatorOk");
         G.Use("box");
         G.Press("btnCreatorOk");
         G.Loot("box(Clone)");
@@ -413,10 +416,12 @@ public class Rules
         G.View(InventoryBackpackBox.Instance, "apple").ItemClick();
         G.Press("btnCloseBox");
         G.AutoSave();
-        G.Reload();
+        G.Restart();
         var chest = G.C<Chest>("box(Clone)");
         Assert.False(chest.generate);
         Assert.Equal(new[] { (G.Id("apple"), 2, 2) }, chest.loot.Select(l => (l.item, l.minCount, l.maxCount)));
+        chest.SelfDistruction();
+        Assert.Equal(new[] { "floorfloor9" }, BuildSaverFile.Instance.builds.Select(b => b.it));
     }
 
     [Fact]
