@@ -3,7 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// A market row: value units of an item, or the loots when there are any, for price score.
+/// A market row: value units of an item, or the loots when there are any, for price score, paid
+/// only when they went into the backpack.
 /// Scene: nameText, priceText, lootText; the buy button calls Buy.
 /// </summary>
 public class BuyResource : MonoBehaviour
@@ -48,14 +49,21 @@ public class BuyResource : MonoBehaviour
         {
             return;
         }
-        GameController.Instance.GimmeMoney(-price);
+        // Paid only when what is bought went in (canloot after each LootTheItem).
+        bool bought = true;
         if (loots.Count == 0)
         {
             GameController.Instance.LootTheItem(itemID, value);
+            bought = GameController.Instance.canloot;
         }
         foreach (Loot loot in loots)
         {
             GameController.Instance.LootTheItem(loot.item, loot.minCount);
+            bought &= GameController.Instance.canloot;
+        }
+        if (bought)
+        {
+            GameController.Instance.GimmeMoney(-price);
         }
     }
 }

@@ -103,7 +103,7 @@ public class Rules
     public void LootIntoAFullBackpack()
     {
         G.Play();
-        foreach (string id in ItemsSetup.Instance.itemsDictionary.Keys.Where(k => k != G.Id("meat") && k != G.Id("bone")).Take(19))
+        foreach (string id in ItemsSetup.Instance.itemsDictionary.Keys.Where(k => k != G.Id("meat") && k != G.Id("bone") && k != G.Id("crystal")).Take(19))
             G.GC.LootTheItem(id, 1);
         G.Loot("MeatCarcass");
         Assert.Equal(2, G.Has("meat"));
@@ -117,6 +117,14 @@ public class Rules
         Assert.False(G.GC.canloot);
         Assert.False(G.Pack.HaveItem(other));
         Assert.Contains("My inventory is full", G.Journal);
+        G.Press("btnMarket");
+        Host.RunFrames(1);
+        var row = G.O("ShopRows").GetComponentsInChildren<BuyResource>().Single(r => r.itemID == G.Id("crystal"));
+        G.GC.GimmeMoney(row.price - G.PD.scores);
+        row.Buy();
+        Assert.Equal(row.price, G.PD.scores);
+        Assert.False(G.Pack.HaveItem(row.itemID));
+        G.Press("btnCloseMarket");
         G.Give("wood", 5);
         Assert.Equal(6, G.Has("wood"));
         G.Use("meat");
