@@ -221,7 +221,8 @@ public static class Scenes
         GameObject boxGrid = Slots("BoxGrid", boxPanel, 8);
         Inv<BoxPack>("Box", boxGrid, view, slot).gridLayoutGroup = boxGrid.GetComponent<GridLayoutGroup>();
         Inv<InventoryBackpackBox>("BackpackBox", Slots("BackpackBoxGrid", boxPanel, 20), view, slot);
-        Inv<InventoryHotPanel>("Hot", Slots("HotGrid", hud, 4), view, slot);
+        // fast access shows in play and beside the backpack, where items are dragged onto it
+        Inv<InventoryHotPanel>("Hot", Slots("HotGrid", game, 4), view, slot);
         Inv<InventoryEquipped>("Equipped", Slots("EquippedGrid", hud, 1), view, slot);
 
         LootJournal journal = Add<LootJournal>("Journal", hud);

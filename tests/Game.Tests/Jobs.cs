@@ -334,7 +334,13 @@ public class Jobs
         G.Use("cap");
         G.GC.GimmeMoney(40);
         G.PD.PlayerXPAdd(50);
-        InventoryHotPanel.Instance.AddItem(G.Pack.itemsDictionary[G.Id("apple")]);
+        G.Press("btnInventory");
+        var apple = G.View(G.Pack, "apple");
+        var from = apple.transform.parent;
+        Host.Drag(apple.gameObject, G.O("HotSlot2"));
+        Assert.Same(from, apple.transform.parent);
+        Assert.Equal(3, InventoryHotPanel.Instance.GetItemCount(G.Id("apple")));
+        G.Press("btnCloseInventory");
         G.Player.transform.position = new Vector3(100, 1, 7);
         Host.RunSeconds(G.GC.saver.saveEvery - 1);
         Assert.Equal(0, PlayerPrefs.GetInt("scores"));
@@ -351,7 +357,9 @@ public class Jobs
         Assert.Equal(40, G.PD.scores);
         Assert.Equal(50, G.PD.playerXP);
         Assert.True(G.Near(new Vector3(100, 3, 7), G.Player.transform.position));
-        Assert.True(InventoryHotPanel.Instance.HaveItem(G.Id("apple")));
+        Assert.Equal(3, InventoryHotPanel.Instance.GetItemCount(G.Id("apple")));
+        G.Use("apple");
+        Assert.Equal(2, InventoryHotPanel.Instance.GetItemCount(G.Id("apple")));
         Assert.Equal(fill, G.GC.fog.fillValue);
     }
 
