@@ -106,9 +106,8 @@ public class Commands
                         ? PlayerPrefs.GetInt(k).ToString() : PlayerPrefs.GetFloat(k).ToString(CultureInfo.InvariantCulture)))));
                     break;
                 case "sdk/2":
-                    int before = AndroidJavaClass.Calls.Count;
                     gyMzZ6850k2483MPPtuKC2845VKWJsip.Dispatch(w[1]);
-                    Say("sdk raised " + w[1] + "; android calls: " + string.Join("; ", AndroidJavaClass.Calls.Skip(before)));
+                    Say("sdk raised " + w[1]);
                     break;
                 case "vpn/2":
                     Action<bool> heard = ok => Say("Hola hands on consent " + ok);

@@ -83,7 +83,7 @@ public static class Items
             rows.Add(new ItemLoaded { itemName = r[1], itemClass = r[0], usingType = r[2], buildMode = r[3], countInStack = int.Parse(r[4]), Grade = r[5] });
         }
         Food(setup, "apple", 2, 5, 15, 0, 10, 0);
-        Food(setup, "meat", 0, 0, 10, 0, 0, 0);
+        Food(setup, "meat", 0, 0, 10, 0, 0, -30);
         Food(setup, "steak", 10, 10, 35, 0, 5, 5);
         Cloth(setup, "cap", Slot.head, 10, 0, 0, 0.1f, 0.2f, 0.1f);
         Cloth(setup, "jacket", Slot.body, 20, 10, 0, 0.2f, 0.5f, 0.25f);

@@ -129,7 +129,7 @@ public static class Scenes
     {
         MenuManager menu = Add<MenuManager>("MenuManager");
         menu.loadingMenu = Txt("LoadingMenu", null, "Loading...").gameObject;
-        menu.mainMenu = Txt("MainMenu", null, "Survival Island").gameObject;
+        menu.mainMenu = Txt("MainMenu", null, "Main menu").gameObject;
         Btn("ButtonPlay", menu.mainMenu, "Play", () => menu.LoadLevel("game"));
         Btn("ButtonBalance", menu.mainMenu, "Balance test", () => menu.LoadLevel("balance"));
         Btn("ButtonMoreGames", menu.mainMenu, "More games", () => menu.OpenGameURL("https://example.com/more-games"));
@@ -372,6 +372,7 @@ public static class Scenes
         gc.faderBlack1 = Add<Image>("FaderBlack1");
         gc.faderBlack2 = Add<Image>("FaderBlack2");
         gc.ScreenWin = Txt("ScreenWin", null, "You win!", false).gameObject;
+        Btn("btnWinMenu", gc.ScreenWin, "Menu", gc.LoadMenu);
         gc.ScreenLose = Txt("ScreenLose", null, "You are dead", false).gameObject;
         Btn("btnRevive", gc.ScreenLose, "Watch an ad to revive", () => gc.GetReward(2));
         Btn("btnReplay", gc.ScreenLose, "New game", gc.PrepareToReplay);

@@ -2,11 +2,16 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The player's maximum stats in the inventory window. Scene: text.
+/// The player's maximum stats in the inventory window, filled when it is shown. Scene: text.
 /// </summary>
 public class InventoryStats : MonoBehaviour
 {
     public Text text;
+
+    private void OnEnable()
+    {
+        UpdateStats();
+    }
 
     public void UpdateStats()
     {

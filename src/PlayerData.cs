@@ -420,6 +420,7 @@ public class PlayerData : MonoBehaviour
                 if(underwaterCamera.isUnder)
                 {
                     oxygenCurrent += oxygenUnderRegenModifier;    
+                    barOxygen.gameObject.SetActive(true);
                 }
                 else
                 {

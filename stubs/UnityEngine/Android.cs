@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine.AndroidJavaObject and AndroidJavaClass: no Android here, each
-// call is only recorded in AndroidJavaClass.Calls as "Class.method(arg, arg)" (a class's creation
-// as "Class.<init>()"); an object handed back is named after the field or method that gave it.
+// call is printed as "[android] Class.method(arg, arg)" (a class's creation as "Class.<init>()")
+// and kept in AndroidJavaClass.Calls; an object handed back is named after the field or method
+// that gave it.
 using System;
 using System.Collections.Generic;
 
@@ -17,7 +18,10 @@ namespace UnityEngine
 
         internal void Record(string method, object[] args)
         {
-            AndroidJavaClass.Calls.Add(className + "." + method + "(" + string.Join(", ", args) + ")");
+            string line = className + "." + method + "(" + string.Join(", ", args) + ")";
+            AndroidJavaClass.Calls.Add(line);
+            if (!Host.Quiet)
+                Console.WriteLine("[android] " + line);
         }
 
         public void Call(string methodName, params object[] args) { Record(methodName, args); }

@@ -66,23 +66,24 @@ public class Jobs
     public void J03_SurvivalStats()
     {
         G.Play();
-        G.PD.warm2Current = 50;
+        G.Give("meat", 3);
+        for (int i = 0; i < 3; i++) G.Use("meat");
         Host.RunSeconds(10);
         Assert.Equal(98f, G.PD.fulnessCurrent, 1);
         Assert.Equal(98f, G.PD.waterCurrent, 1);
         Assert.Equal(99f, G.PD.maxEnergyCurrent, 1);
         Assert.Equal(G.PD.maxEnergyCurrent, G.PD.energyCurrent, 2);
-        Assert.Equal(49.4f, G.PD.warm2Current, 1);
+        Assert.Equal(-89.4f, G.PD.warm2Current, 1);
         Assert.Equal(100f, G.PD.oxygenCurrent);
         G.Player.transform.position = new Vector3(0, -30, 0);
         Host.RunSeconds(10);
         Assert.Equal(70f, G.PD.oxygenCurrent, 0);
+        Assert.True(G.On("Oxygen"));
         G.Player.transform.position = new Vector3(0, 1, 0);
         Host.RunSeconds(1);
         Assert.Equal(81f, G.PD.oxygenCurrent, 0);
         G.PD.fulnessCurrent = 20;
         G.PD.maxEnergyCurrent = 0.5f;
-        G.PD.warm2Current = -90;
         Host.RunSeconds(1.2f);
         foreach (string line in new[] { "I am hungry", "I am tired", "I am cold" })
             Assert.Contains(line, G.Journal);
@@ -170,6 +171,7 @@ public class Jobs
         G.Give("apple", 2);
         G.Give("axe", 1);
         G.Press("btnInventory");
+        Assert.StartsWith("Health 100\nEnergy 100", G.Txt("InventoryStats"));
         var apple = G.View(G.Pack, "apple");
         apple.ItemClick();
         Assert.True(G.On("ItemMenu"));
@@ -747,8 +749,13 @@ public class Jobs
         Assert.Contains("LogEvent Init Flurry for survival  {Init Flurry for survival =Init Flurry for survival }", Flurry.Log);
         Assert.Contains("getInstance.recordWithAPIKey(local-key, getApplication)", AndroidJavaClass.Calls);
         Assert.DoesNotContain(AndroidJavaClass.Calls, c => c.Contains("cuebiq"));
-        gyMzZ6850k2483MPPtuKC2845VKWJsip.Dispatch("StartAgeDependentPlugins");
-        Assert.Contains("com.cuebiq.cuebiqsdk.CuebiqSDK.initialize(currentActivity, local-key)", AndroidJavaClass.Calls);
+        var stdout = Console.Out;
+        var printed = new StringWriter();
+        Console.SetOut(printed);
+        Host.Quiet = false;
+        try { gyMzZ6850k2483MPPtuKC2845VKWJsip.Dispatch("StartAgeDependentPlugins"); }
+        finally { Host.Quiet = true; Console.SetOut(stdout); }
+        Assert.Contains("[android] com.cuebiq.cuebiqsdk.CuebiqSDK.initialize(currentActivity, local-key)", printed.ToString());
         bool? choice = null;
         Action<bool> listener = b => choice = b;
         Hola.SubscribeSelectionListener(listener);
