@@ -12,6 +12,5 @@ namespace UnityEngine
 
         public void SetTrigger(string name) { triggersSet.Add(name); }
         public void SetFloat(string name, float value) { floats[name] = value; }
-        public float GetFloat(string name) { return floats.TryGetValue(name, out float v) ? v : 0f; }
     }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
     }
 
@@ -46,7 +45,6 @@ namespace UnityEngine
         internal bool awoken, on, started;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Coroutine.Start(this, routine); }
-        public void StopAllCoroutines() { Host.routines.RemoveAll(c => c.owner == this); }
         public static void print(object message) { Debug.Log(message); }
     }
 

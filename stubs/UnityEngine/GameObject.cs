@@ -23,11 +23,6 @@ namespace UnityEngine
             Host.objects.Add(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
-
         public GameObject gameObject { get { return this; } }
 
         public bool activeInHierarchy
@@ -128,12 +123,6 @@ namespace UnityEngine
                 if (c != null && t.gameObject.activeInHierarchy) return c;
             }
             return default(T);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            var all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)

@@ -300,12 +300,6 @@ namespace UnityEngine
         {
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var src = original as GameObject ?? (original as Component)?.gameObject;
-            if (src == null)
-            {
-                var copy = (Object)Serializer.Clone(original, map);
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
             var made = new List<(Component from, Component to)>();
             var root = CopyTree(src, map, made);
             foreach (var (from, to) in made)

@@ -39,11 +39,6 @@ namespace UnityEngine
             return (T)Host.Clone(original, parent, false, null, null);
         }
 
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Host.Clone(original, parent, worldPositionStays, null, null);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Host.Clone(original, null, true, position, rotation);

@@ -18,8 +18,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool useGravity { get; set; } = true;
-        public bool isKinematic { get; set; }
-        public Vector3 velocity { get; set; }
     }
 
     public class Canvas : Behaviour { }

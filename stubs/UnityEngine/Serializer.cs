@@ -54,14 +54,6 @@ namespace UnityEngine
             foreach (var f in Fields(from.GetType())) f.SetValue(to, Value(f.GetValue(from), map));
         }
 
-        internal static object Clone(Object original, Dictionary<object, object> map)
-        {
-            var copy = New(original.GetType());
-            Copy(original, copy, map);
-            Defaults(copy, 0);
-            return copy;
-        }
-
         static object Value(object v, Dictionary<object, object> map)
         {
             if (v == null || v is string || v is Delegate) return v;

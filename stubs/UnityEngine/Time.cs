@@ -17,7 +17,6 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1;
         public static int frameCount { get; internal set; }
         public static float realtimeSinceStartup { get { return (float)real; } }
-        public static float unscaledTime { get { return (float)real; } }
 
         internal static void Reset()
         {

@@ -16,7 +16,6 @@ namespace UnityEngine
         internal Vector3 ls = Vector3.one;
 
         public Vector3 localPosition { get { return lp; } set { lp = value; } }
-        public Quaternion localRotation { get { return lr; } set { lr = value; } }
         public Vector3 localScale { get { return ls; } set { ls = value; } }
         public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
         public Vector3 lossyScale { get { return _parent is null ? ls : Vector3.Scale(_parent.lossyScale, ls); } }

@@ -15,7 +15,6 @@ namespace UnityEngine.EventSystems
         [Serializable]
         public class Entry
         {
-            public EventTriggerType eventID = EventTriggerType.PointerClick;
             public TriggerEvent callback = new TriggerEvent();
         }
 
