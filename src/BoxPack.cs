@@ -9,7 +9,18 @@ using UnityEngine.UI;
 public class BoxPack : Inventory
 {
     private static BoxPack _instance;
-    public static BoxPack Instance { get { if (_instance == null) _instance = FindObjectOfType<BoxPack>(); return _instance; } }
+
+    public static BoxPack Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = FindObjectOfType<BoxPack>();
+            }
+            return _instance;
+        }
+    }
 
     public Chest loot;
     public int maxSize;

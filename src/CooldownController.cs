@@ -16,13 +16,13 @@ public class CooldownController : MonoBehaviour
     private bool showBar;
 
     /// <summary>
-    /// Returns false, and does nothing, while another cooldown runs.
+    /// Does nothing while another cooldown runs.
     /// </summary>
-    public bool StartCooldown(UnityAction action, float seconds, bool flag = false)
+    public void StartCooldown(UnityAction action, float seconds, bool flag = false)
     {
         if (running)
         {
-            return false;
+            return;
         }
         this.action = action;
         duration = seconds;
@@ -36,7 +36,6 @@ public class CooldownController : MonoBehaviour
             bar.SetMax(seconds);
             bar.SetCurrent(0f);
         }
-        return true;
     }
 
     void Update()

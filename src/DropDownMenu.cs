@@ -9,7 +9,18 @@ using UnityEngine.UI;
 public class DropDownMenu : MonoBehaviour
 {
     private static DropDownMenu _instance;
-    public static DropDownMenu Instance { get { if (_instance == null) _instance = FindObjectOfType<DropDownMenu>(); return _instance; } }
+
+    public static DropDownMenu Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = FindObjectOfType<DropDownMenu>();
+            }
+            return _instance;
+        }
+    }
 
     public GameObject window;
     public Text itemName;

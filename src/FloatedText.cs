@@ -7,7 +7,18 @@ using UnityEngine.UI;
 public class FloatedText : MonoBehaviour
 {
     private static FloatedText _instance;
-    public static FloatedText Instance { get { if (_instance == null) _instance = FindObjectOfType<FloatedText>(); return _instance; } }
+
+    public static FloatedText Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = FindObjectOfType<FloatedText>();
+            }
+            return _instance;
+        }
+    }
 
     public Text text;
 

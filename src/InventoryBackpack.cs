@@ -9,7 +9,18 @@ using UnityEngine.UI;
 public class InventoryBackpack : Inventory
 {
     private static InventoryBackpack _instance;
-    public static InventoryBackpack Instance { get { if (_instance == null) _instance = FindObjectOfType<InventoryBackpack>(); return _instance; } }
+
+    public static InventoryBackpack Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = FindObjectOfType<InventoryBackpack>();
+            }
+            return _instance;
+        }
+    }
 
     public int maxSize = 20;
     public GridLayoutGroup gridLayoutGroup;

@@ -8,7 +8,18 @@ using UnityEngine;
 public class InventoryBackpackBox : Inventory
 {
     private static InventoryBackpackBox _instance;
-    public static InventoryBackpackBox Instance { get { if (_instance == null) _instance = FindObjectOfType<InventoryBackpackBox>(); return _instance; } }
+
+    public static InventoryBackpackBox Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = FindObjectOfType<InventoryBackpackBox>();
+            }
+            return _instance;
+        }
+    }
 
     protected override int SlotCount()
     {

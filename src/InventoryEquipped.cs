@@ -7,7 +7,18 @@ using UnityEngine;
 public class InventoryEquipped : Inventory
 {
     private static InventoryEquipped _instance;
-    public static InventoryEquipped Instance { get { if (_instance == null) _instance = FindObjectOfType<InventoryEquipped>(); return _instance; } }
+
+    public static InventoryEquipped Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = FindObjectOfType<InventoryEquipped>();
+            }
+            return _instance;
+        }
+    }
 
     protected override ItemUsingType UsingType(GeneralItem stats)
     {

@@ -8,7 +8,18 @@ using UnityEngine.UI;
 public class LootJournal : MonoBehaviour
 {
     private static LootJournal _instance;
-    public static LootJournal Instance { get { if (_instance == null) _instance = FindObjectOfType<LootJournal>(); return _instance; } }
+
+    public static LootJournal Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = FindObjectOfType<LootJournal>();
+            }
+            return _instance;
+        }
+    }
 
     public Text text;
     public int maxLines = 5;

@@ -9,7 +9,18 @@ using UnityEngine.UI;
 public class ModalWindow : MonoBehaviour
 {
     private static ModalWindow _instance;
-    public static ModalWindow Instance { get { if (_instance == null) _instance = FindObjectOfType<ModalWindow>(); return _instance; } }
+
+    public static ModalWindow Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = FindObjectOfType<ModalWindow>();
+            }
+            return _instance;
+        }
+    }
 
     public GameObject window;
     public Text text;

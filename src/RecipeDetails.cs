@@ -8,7 +8,18 @@ using UnityEngine.UI;
 public class RecipeDetails : MonoBehaviour
 {
     private static RecipeDetails _instance;
-    public static RecipeDetails Instance { get { if (_instance == null) _instance = FindObjectOfType<RecipeDetails>(); return _instance; } }
+
+    public static RecipeDetails Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = FindObjectOfType<RecipeDetails>();
+            }
+            return _instance;
+        }
+    }
 
     public Recipe recipe;
     public Text text;

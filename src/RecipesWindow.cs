@@ -8,7 +8,18 @@ using UnityEngine.UI;
 public class RecipesWindow : MonoBehaviour
 {
     private static RecipesWindow _instance;
-    public static RecipesWindow Instance { get { if (_instance == null) _instance = FindObjectOfType<RecipesWindow>(); return _instance; } }
+
+    public static RecipesWindow Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = FindObjectOfType<RecipesWindow>();
+            }
+            return _instance;
+        }
+    }
 
     public Text text;
 

@@ -7,7 +7,18 @@ using UnityEngine;
 public class SoundManager : MonoBehaviour
 {
     private static SoundManager _instance;
-    public static SoundManager Instance { get { if (_instance == null) _instance = FindObjectOfType<SoundManager>(); return _instance; } }
+
+    public static SoundManager Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = FindObjectOfType<SoundManager>();
+            }
+            return _instance;
+        }
+    }
 
     public void PlaySound(string soundName, bool flag)
     {

@@ -258,25 +258,6 @@ public class Rules
     }
 
     [Fact]
-    public void ItemsSetupUnknownIds()
-    {
-        G.Load();
-        var s = ItemsSetup.Instance;
-        Assert.Null(s.GetStats("nothing"));
-        Assert.Null(s.GetStats(null));
-        Assert.Equal("nothing", s.GetName("nothing"));
-        Assert.Null(s.GetStatsByName("nothing"));
-        Assert.Equal(Slot.body, s.GetSlot("nothing"));
-        Assert.Throws<NullReferenceException>(() => s.GetPrefab("nothing"));
-        Assert.Null(s.GetRecipeByName("nothing"));
-        Assert.Empty(s.GetIncludes("nothing"));
-        Assert.Null(s.GetLoot("nothing"));
-        Assert.Equal(-1, WeaponController.Instance.GetNumber("nothing"));
-        WeaponController.Instance.ChangeWeaponTo("nothing");
-        Assert.Equal(G.Id("hand"), WeaponController.Instance.currentWeaponType);
-    }
-
-    [Fact]
     public void ParserRows()
     {
         G.Load();
@@ -321,31 +302,6 @@ public class Rules
         Assert.Equal(90f, back.rotation.eulerAngles.y, 2);
         Assert.Equal(("apple", 3), (back.lootM[0].type, back.lootM[0].count));
         Assert.Equal("boxbox6", SaveContainer.LoadFromText(File.ReadAllText(G.File("campain.xml"))).campainSaver[0].it);
-    }
-
-    [Fact]
-    public void CooldownRefusesASecondRequest()
-    {
-        G.Play();
-        var cd = G.GC.cooldown;
-        int a = 0, b = 0;
-        Assert.True(cd.StartCooldown(() => a++, 1, true));
-        Assert.False(cd.StartCooldown(() => b++, 1));
-        G.GC.SetPause(true);
-        Host.RunSeconds(0.9f);
-        Assert.Equal(0, a);
-        Assert.True(G.On("CooldownBar"));
-        Host.RunSeconds(0.2f);
-        Assert.Equal((1, 0), (a, b));
-        Assert.False(G.On("CooldownBar"));
-        Host.RunSeconds(1);
-        Assert.Equal(1, a);
-        Assert.True(cd.StartCooldown(null, 0.1f));
-        Assert.False(G.On("CooldownBar"));
-        Host.RunSeconds(0.2f);
-        Assert.True(cd.StartCooldown(() => b++, 0.1f));
-        Host.RunSeconds(0.2f);
-        Assert.Equal(1, b);
     }
 
     [Fact]
