@@ -55,24 +55,17 @@ public static class gyMzZ6850k2483MPPtuKC2845VKWJsip
     }
 }
 
-/// <summary>The load ends, not loaded, on the frame after a listener is added, whenever it is added.</summary>
+/// <summary>The ads-data loader: loads as AdsLoader (Ads.cs) does, not loaded.</summary>
 public static class MbWuYt782321ln2486cHBlHr
 {
-    static readonly List<Action<bool>> listeners = new List<Action<bool>>();
-
     public static void AddOnLoadListener(Action<bool> listener)
     {
-        listeners.Add(listener);
-        Host.Later(() =>
-        {
-            if (listeners.Contains(listener))
-                listener(false);
-        });
+        AdsLoader.AddOnLoadListener(listener);
     }
 
     public static void RemoveOnLoadListener(Action<bool> listener)
     {
-        listeners.Remove(listener);
+        AdsLoader.RemoveOnLoadListener(listener);
     }
 }
 
