@@ -296,7 +296,7 @@ namespace UnityEngine
             else o.destroyed = true;
         }
 
-        internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
         {
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var src = original as GameObject ?? (original as Component)?.gameObject;
@@ -312,7 +312,6 @@ namespace UnityEngine
             if (parent == null) { rt.lp = st.position; rt.lr = st.rotation; }
             else rt.SetParent(parent, false);
             if (position != null) { rt.position = position.Value; rt.rotation = rotation.Value; }
-            else if (parent != null && worldStays) { rt.position = st.position; rt.rotation = st.rotation; }
             if (!building)
                 foreach (var g in Subtree(root))
                     foreach (var c in g.components.ToArray())

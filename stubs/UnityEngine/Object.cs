@@ -31,22 +31,22 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Host.Clone(original, null, false, null, null);
+            return (T)Host.Clone(original, null, null, null);
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)Host.Clone(original, parent, false, null, null);
+            return (T)Host.Clone(original, parent, null, null);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return (T)Host.Clone(original, null, true, position, rotation);
+            return (T)Host.Clone(original, null, position, rotation);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
-            return (T)Host.Clone(original, parent, true, position, rotation);
+            return (T)Host.Clone(original, parent, position, rotation);
         }
 
         public static void Destroy(Object obj) { Host.QueueDestroy(obj); }
