@@ -42,9 +42,10 @@ public class BalanceLoadTest : MonoBehaviour {
         charText.text += ok ? "Загружены данные по Crosspromo и Youtube\n" :
             "Не загружены данные по Crosspromo и Youtube\n"; ;
         adsLoaded = true;
-        // This hides the panel even if balance has not loaded yet, unlike the balance path which
-        // waits for both.
-        loadingPanel.SetActive(false);
+        // The panel stays up until both ads and balance have reported.
+        if (balanceLoaded) {
+            loadingPanel.SetActive(false);
+        }
     }
 
     private void OnLoad(string id, bool succsess) {

@@ -101,7 +101,7 @@ public class BuildSaverFile : MonoBehaviour
 
     public void ClearAllBuilds()
     {
-        builds = null;
+        builds = new List<SaveElement>();
         SaveManager.Instance.saveData.campainSaver = null;
         SaveManager.Instance.SaveData();
     }

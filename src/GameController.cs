@@ -450,7 +450,7 @@ public class GameController : MonoBehaviour
 
             }
 
-            if (canloot)
+            if (canloot || itemLoot == null)
 			{
                 // A collider with no LootItem is dropped from the range list so it is not picked
                 // first every time.

@@ -49,8 +49,7 @@ public class GameSaver : MonoBehaviour
 		GameController.Instance.daynight.stime = daytime;
 		GameController.Instance.daynight.UpdateTime ();
 		
-		// This maxSize is replaced again further down with a default of 20 instead of the current
-		// value.
+		// Without a saved size the scene's own maxSize stays.
 		InventoryBackpack.Instance.maxSize = PlayerPrefs.GetInt("InventoryMaxSize", InventoryBackpack.Instance.maxSize);
 
 		foreach (string it in ItemsSetup.Instance.itemsDictionary.Keys)
@@ -187,7 +186,7 @@ public class GameSaver : MonoBehaviour
 		
 		pd.healthCurrent = HP;
 
-		InventoryBackpack.Instance.maxSize = PlayerPrefs.GetInt("InventoryMaxSize", 20);
+		InventoryBackpack.Instance.maxSize = PlayerPrefs.GetInt("InventoryMaxSize", InventoryBackpack.Instance.maxSize);
 		
 		gm.fog.LoadMask(GameController.Instance.LoadTextureFromFile("fogOfWar"));
 				

@@ -157,9 +157,8 @@ public class GradeGenerator : MonoBehaviour {
 		// An empty grade list throws here.
 		loot.itemObj = ItemsSetup.Instance.GetStats(list[UnityEngine.Random.Range(0,list.Count)]);
 		loot.name = loot.item.ToString();
-		// The int overload of Random.Range excludes max, so (2, 8) gives 2 to 7 and (1, 2) always
-		// gives 1.
-		loot.maxCount = UnityEngine.Random.Range (min, max);
+		// The int overload of Random.Range excludes its max, so max + 1 lets (1, 2) give 1 or 2.
+		loot.maxCount = UnityEngine.Random.Range (min, max + 1);
 		loot.minCount = loot.maxCount;
 		return loot;
 

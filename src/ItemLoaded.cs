@@ -3,8 +3,8 @@ public class ItemLoaded
 {
     public string itemName = "";
     public string itemClass = "";
-    public string usingType = "";
-    public string buildMode = "";
+    public string usingType = "None";
+    public string buildMode = "free";
     public int countInStack;
-    public string Grade = "";
+    public string Grade = "Map";
 }

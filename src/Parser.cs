@@ -41,22 +41,23 @@ public class Parser : ScriptableObject {
     }
 
     public void ParseItem(string itemName, ItemClass itemClass) {
-        // Same lookup rules as the table pass, but the item is filled from an empty ItemLoaded
-        // row.
+        // Same lookup rules as the table pass, but the item is filled from an otherwise empty
+        // ItemLoaded row that keeps its name and class.
         if (ItemsSetup.Instance && itemName != string.Empty && ItemsSetup.Instance.GetStatsByName(itemName) != null) {
             var temp = ItemsSetup.Instance.GetStatsByName(itemName);
+            var row = new ItemLoaded { itemName = itemName, itemClass = itemClass.ToString() };
             switch (itemClass) {
                 case ItemClass.Clothes:
-                    InitItem<ClothesItem>(temp as ClothesItem, new ItemLoaded());
+                    InitItem<ClothesItem>(temp as ClothesItem, row);
                     break;
                 case ItemClass.Food:
-                    InitItem<FoodItem>(temp as FoodItem, new ItemLoaded());
+                    InitItem<FoodItem>(temp as FoodItem, row);
                     break;
                 case ItemClass.Weapon:
-                    InitItem<WeaponItem>(temp as WeaponItem, new ItemLoaded());
+                    InitItem<WeaponItem>(temp as WeaponItem, row);
                     break;
                 case ItemClass.Others:
-                    InitItem<OtherItem>(temp as OtherItem, new ItemLoaded());
+                    InitItem<OtherItem>(temp as OtherItem, row);
                     break;
             }
         }
@@ -188,9 +189,6 @@ public class Parser : ScriptableObject {
                     weaponList[j].damageCoefW = weaponInfo[i].woodDamage;
                     weaponList[j].actionTime = weaponInfo[i].attackSpeed;
                     weaponList[j].actionDistance = weaponInfo[i].attackRange;
-                    // Only the first matching Weapon in the found list gets the row for each table
-                    // entry.
-                    break;
                 }
             }
         }

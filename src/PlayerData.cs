@@ -508,7 +508,7 @@ public class PlayerData : MonoBehaviour
 
     public void UpdateMaxEnergy()
     {
-        maxEnergyCurrent = Mathf.Clamp(maxEnergyCurrent, 0, energyMax);
+        maxEnergyCurrent = Mathf.Clamp(maxEnergyCurrent, 0, maxEnergyMax);
         barMaxEnergy.SetCurrent((int) maxEnergyCurrent);
 
         // Below 1 the message repeats every hungryTime seconds. The timer starts at 0, so the
@@ -903,6 +903,8 @@ public class PlayerData : MonoBehaviour
         barEnergy.SetMax((int) energyMax);
         barMaxEnergy.SetMax((int) maxEnergyMax);
         barFulness.SetMax((int) fulnessMax);
+        barWarm.SetMax((int) warm2Max);
+        barCold.SetMax((int) warm2Max);
 
         inventoryStats.UpdateStats();
     }

@@ -81,7 +81,7 @@ public class SkillController : MonoBehaviour
             rp.id.text = skills[i].level.ToString();
             rp.icon.sprite = skills[i].iconImage;
             rp.bar.SetCurrent(skills[i].steps);
-            rp.bar.SetMax(stepsCap[0]);
+            rp.bar.SetMax(stepsCap[skills[i].level]);
             skills[i].prefab = rp;
 
             // The skill type is copied on each iteration, so each button's handler adds to its own

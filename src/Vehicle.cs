@@ -61,7 +61,7 @@ public class Vehicle : MonoBehaviour {
         player.GetComponent<Rigidbody>().useGravity = true;
         player.GetComponent<CharacterController>().enabled = true;
         player.GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>().enabled = true;
-
+        player.position = outVehiclePosition.position;
     }
 
     public virtual void SetPlayerTransform() {

@@ -448,6 +448,7 @@ public class Jobs
         G.Play(() => { PlayerPrefs.SetInt("CurrentMission", 2); PlayerPrefs.SetInt("Health", 50); });
         var day = G.GC.daynight;
         G.PD.maxEnergyCurrent = 30;
+        G.PD.energyMax = 150;
         Host.TriggerEnter(G.O("Bed"), G.Player);
         Assert.True(G.On("btnSleep"));
         float t0 = day.stime;
@@ -590,6 +591,7 @@ public class Jobs
         Assert.True(G.On("btnBoatEnter") && G.On("JumpButton") && G.On("ButtonAttack"));
         Assert.False(G.On("btnBoatExit"));
         Assert.True(p.GetComponent<CharacterController>().enabled && p.GetComponent<FirstPersonController>().enabled && p.GetComponent<Rigidbody>().useGravity);
+        Assert.True(G.Near(G.O("BoatPier").transform.position, p.transform.position));
     }
 
     [Fact]

@@ -225,7 +225,7 @@ public class Rules
             foreach (var l in loot)
             {
                 Assert.Equal(l.minCount, l.maxCount);
-                Assert.InRange(l.minCount, 1, ItemsSetup.Instance.GetStats(l.item).Grade == itemsGrade.Low ? 7 : 1);
+                Assert.InRange(l.minCount, 1, ItemsSetup.Instance.GetStats(l.item).Grade == itemsGrade.Low ? 8 : 2);
                 Assert.Equal(l.item, l.name);
             }
         }
@@ -282,6 +282,8 @@ public class Rules
         p.itemData = p.itemData.Skip(3).ToArray();
         p.ParseItem();
         Assert.Equal(7, wood.countInStack);
+        p.ParseItem("wood", ItemClass.Others);
+        Assert.Equal(("wood", ItemClass.Others, 0), (wood.itemName, wood.itemClass, wood.countInStack));
     }
 
     [Fact]
@@ -340,13 +342,13 @@ public class Rules
     public void BuildCancelFreePlacementAndClearing()
     {
         G.Play();
-        G.Give("floor", 3);
+        G.Give("floor", 4);
         G.Use("floor");
         G.Press("btnCreatorCancel");
         Host.RunFrames(1);
         Assert.Null(G.O("floor(Clone)"));
         Assert.False(G.On("btnCreatorOk"));
-        Assert.Equal(3, G.Has("floor"));
+        Assert.Equal(4, G.Has("floor"));
         Assert.Empty(BuildSaverFile.Instance.builds);
         for (int i = 0; i < 3; i++)
         {
@@ -362,6 +364,9 @@ public class Rules
         Assert.Equal(2, SaveContainer.Load(G.File("campain.xml")).campainSaver.Length);
         BuildSaverFile.Instance.ClearAllBuilds();
         Assert.Null(SaveContainer.Load(G.File("campain.xml")).campainSaver);
+        G.Use("floor");
+        G.Press("btnCreatorOk");
+        Assert.Single(BuildSaverFile.Instance.builds);
     }
 
     [Fact]
