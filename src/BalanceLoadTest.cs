@@ -40,7 +40,7 @@ public class BalanceLoadTest : MonoBehaviour {
 
     private void OnAdsLoad(bool ok) {
         charText.text += ok ? "Загружены данные по Crosspromo и Youtube\n" :
-            "Не загружены данные по Crosspromo и Youtube\n"; ;
+            "Не загружены данные по Crosspromo и Youtube\n";
         adsLoaded = true;
         // The panel stays up until both ads and balance have reported.
         if (balanceLoaded) {
@@ -64,7 +64,7 @@ public class BalanceLoadTest : MonoBehaviour {
                 }
             } else {
                 charText.text += succsess ? "Облако доступно\nДанных нет\n" :
-                    "<color=red>Облако недоступно</color>\nДанных в файле нет\n"; ;
+                    "<color=red>Облако недоступно</color>\nДанных в файле нет\n";
             }
             balanceLoaded = true;
             // The panel stays up until both ads and balance have reported.

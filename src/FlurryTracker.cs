@@ -109,14 +109,14 @@ public class FlurryTracker : MonoBehaviour
 	/// <summary>
 	/// Calls are compiled out of non-editor builds.
 	/// </summary>
-	[System.Diagnostics.Conditional(("UNITY_EDITOR"))]
+	[System.Diagnostics.Conditional("UNITY_EDITOR")]
 	void Assert(bool condition, string message, UnityEngine.Object context)
 	{
 		if (!condition)
 			Debug.LogError(message, context);
 	}
 
-	[System.Diagnostics.Conditional(("UNITY_EDITOR"))]
+	[System.Diagnostics.Conditional("UNITY_EDITOR")]
 	void AssertNotNull(object target, string message, UnityEngine.Object context)
 	{
 	}

@@ -99,7 +99,7 @@ public class FogOfWar : MonoBehaviour
         }
 
         // Example: 512 clear pixels of 4096 gives 0.125.
-        fillValue = opened / (float)TEXTURE_WIDTH / (float)TEXTURE_HEIGHT;
+        fillValue = opened / (float)TEXTURE_WIDTH / TEXTURE_HEIGHT;
 
     }
 

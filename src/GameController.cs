@@ -274,7 +274,7 @@ public class GameController : MonoBehaviour
 
             // The object is spawned one unit in front of the player, in the prefab's own rotation,
             // and then turned to q.
-            go = (GameObject)Instantiate(go, position + playerController.transform.forward, go.transform.rotation);
+            go = Instantiate(go, position + playerController.transform.forward, go.transform.rotation);
             
             creator.UpdateObj2(go, ItemsSetup.Instance.itemsDictionary[it].buildMode);
         }
@@ -329,7 +329,7 @@ public class GameController : MonoBehaviour
 		if (Physics.Raycast(playerController.transform.position,Vector3.down,out hit))
 		{
 
-            CreateObject(stats.itemID, stats.prefab,  stats.prefab.transform.rotation, new Vector3(0,0,0), hit.point,true, 1);
+            CreateObject(stats.itemID, stats.prefab,  stats.prefab.transform.rotation, Vector3.zero, hit.point,true, 1);
 
         }
 
@@ -433,7 +433,7 @@ public class GameController : MonoBehaviour
                         }
                         LootTheItem(attempt.item, attempt.minCount);
                         itemLoot.TakeItem(idxstart);
-                        FlurryTracker.Instance.pSetEventKeyVal("Harvest Item", attempt.item.ToString());
+                        FlurryTracker.Instance.pSetEventKeyVal("Harvest Item", attempt.item);
 
                     }
                     if (killAfterLoot)

@@ -152,7 +152,7 @@ public class GameSaver : MonoBehaviour
 			var playerpos = new Vector3(PlayerPrefs.GetInt ("PPX"), PlayerPrefs.GetInt ("PPY")+1, PlayerPrefs.GetInt ("PPZ"));
 			var playerrot = new Vector3(PlayerPrefs.GetInt ("PRX"), PlayerPrefs.GetInt ("PRY"), PlayerPrefs.GetInt ("PRZ"));
 			
-			GameObject.Find ("FPSController").transform.position = playerpos + new Vector3(0, 1, 0);
+			GameObject.Find ("FPSController").transform.position = playerpos + Vector3.up;
 			GameObject.Find ("FPSController").transform.rotation = Quaternion.Euler(playerrot);
 		}
 		
@@ -180,7 +180,7 @@ public class GameSaver : MonoBehaviour
 		
 		// Health is stored as a percentage of healthMax. With 73 saved and healthMax 150 the
 		// result is 0.73 × 150 = 109.5.
-		float HP = (float)PlayerPrefs.GetInt ("Health", 100);
+		float HP = PlayerPrefs.GetInt ("Health", 100);
 		HP *= 0.01f;
 		HP *= pd.healthMax;
 		

@@ -156,7 +156,7 @@ public class GradeGenerator : MonoBehaviour {
 		var loot = new Loot ();
 		// An empty grade list throws here.
 		loot.itemObj = ItemsSetup.Instance.GetStats(list[UnityEngine.Random.Range(0,list.Count)]);
-		loot.name = loot.item.ToString();
+		loot.name = loot.item;
 		// The int overload of Random.Range excludes its max, so max + 1 lets (1, 2) give 1 or 2.
 		loot.maxCount = UnityEngine.Random.Range (min, max + 1);
 		loot.minCount = loot.maxCount;

@@ -74,7 +74,7 @@ public class InventoryItemPart : InventoryItem
 			{
 				// Found by child name once and cached. Renaming the "Count" child breaks count and
 				// showCount.
-				_countText = base.transform.Find("Count").GetComponent<Text>();
+				_countText = transform.Find("Count").GetComponent<Text>();
 			}
 			return _countText;
 		}
@@ -88,7 +88,7 @@ public class InventoryItemPart : InventoryItem
 		{
 			if (_durabilityBar == null)
 			{
-				_durabilityBar = base.transform.Find("Bar").GetComponent<Image>();
+				_durabilityBar = transform.Find("Bar").GetComponent<Image>();
 			}
 			return _durabilityBar;
 		}
@@ -114,7 +114,7 @@ public class InventoryItemPart : InventoryItem
 
 	public void UpdateInterface()
 	{
-		if ((bool)itemStats)
+		if (itemStats)
 		{
 			if (itemStats.itemClass == ItemClass.Weapon)
 			{
@@ -123,23 +123,23 @@ public class InventoryItemPart : InventoryItem
 				// the bar is hidden.
 				if (number >= 0)
 				{
-					durabilityBar.gameObject.SetActive(value: true);
+					durabilityBar.gameObject.SetActive(true);
 					Weapon weapon = WeaponController.Instance.GetWeapon(number);
 					durabilityBar.fillAmount = weapon.durability / weapon.durabilityMax;
 				}
 				else
 				{
-					durabilityBar.gameObject.SetActive(value: false);
+					durabilityBar.gameObject.SetActive(false);
 				}
 			}
 			else if (itemStats.itemClass == ItemClass.Clothes)
 			{
-				durabilityBar.gameObject.SetActive(value: true);
+				durabilityBar.gameObject.SetActive(true);
 				durabilityBar.fillAmount = GameController.Instance.clothController.clothes[itemStats.itemID].Durability / GameController.Instance.clothController.clothes[itemStats.itemID].Stats.DurabilityMax;
 			}
 			else
 			{
-				durabilityBar.gameObject.SetActive(value: false);
+				durabilityBar.gameObject.SetActive(false);
 			}
 			showCount = itemStats.showCount;
 		}
@@ -204,19 +204,19 @@ public class InventoryItemPart : InventoryItem
 
 	public void Eat()
 	{
-		FlurryTracker.Instance.pSetEventKeyVal("Use Item", type.ToString());
+		FlurryTracker.Instance.pSetEventKeyVal("Use Item", type);
 		GameController.Instance.Eat(type);
 	}
 
 	public void Use()
 	{
-		FlurryTracker.Instance.pSetEventKeyVal("Use Item", type.ToString());
+		FlurryTracker.Instance.pSetEventKeyVal("Use Item", type);
 		GameController.Instance.CreateItem(type);
 	}
 
 	public void Equip()
 	{
-		FlurryTracker.Instance.pSetEventKeyVal("Use Item", type.ToString());
+		FlurryTracker.Instance.pSetEventKeyVal("Use Item", type);
 		GameController.Instance.Equip(type);
 	}
 
@@ -266,7 +266,7 @@ public class InventoryItemPart : InventoryItem
 	private void TakeEnchant()
 	{
 		// Confirming does nothing when no magic crystal is set up.
-		if ((bool)ItemsSetup.Instance.magicCrystal)
+		if (ItemsSetup.Instance.magicCrystal)
 		{
 			SoundManager.Instance.PlaySound("MagicCrystalEnchant", true);
 			Weapon weapon = GameController.Instance.weaponController.weapons[GameController.Instance.weaponController.currentWeaponId];
@@ -276,10 +276,10 @@ public class InventoryItemPart : InventoryItem
 			// Turning the first equipped entry off and on reruns the OnEnable handlers on it and
 			// its active children, so they redraw with the new state.
 			KeyValuePair<string, InventoryItemParent> keyValuePair = InventoryEquipped.Instance.itemsDictionary.ElementAt(0);
-			keyValuePair.Value.gameObject.SetActive(value: false);
-			InventoryEquipped.Instance.itemsDictionary.ElementAt(0).Value.gameObject.SetActive(value: true);
+			keyValuePair.Value.gameObject.SetActive(false);
+			InventoryEquipped.Instance.itemsDictionary.ElementAt(0).Value.gameObject.SetActive(true);
 			InventoryBackpack.Instance.CheckAllCrystals();
-			FlurryTracker.Instance.pSetEventKeyVal("Use Item", type.ToString());
+			FlurryTracker.Instance.pSetEventKeyVal("Use Item", type);
 			GameController.Instance.Equip(weapon.itemType);
 			Debug.Log("cast spell on " + weapon.itemType);
 		}
@@ -291,13 +291,13 @@ public class InventoryItemPart : InventoryItem
 	/// </summary>
 	public void CheckCrystal()
 	{
-		if ((bool)itemStats && itemStats.itemClass == ItemClass.Weapon)
+		if (itemStats && itemStats.itemClass == ItemClass.Weapon)
 		{
 			Weapon[] weapons = GameController.Instance.weaponController.weapons;
 			for (int i = 0; i < weapons.Length; i++)
 			{
 				Weapon weapon = weapons[i];
-				if (!(weapon.itemType == type))
+				if (weapon.itemType != type)
 				{
 					continue;
 				}
@@ -305,7 +305,7 @@ public class InventoryItemPart : InventoryItem
 				{
 					if (crystalSprite == null)
 					{
-						crystalSprite = UnityEngine.Object.Instantiate(GameController.Instance.crystalSpritePrefab, Vector3.zero, Quaternion.identity);
+						crystalSprite = Instantiate(GameController.Instance.crystalSpritePrefab, Vector3.zero, Quaternion.identity);
 						crystalSprite.transform.SetParent(this.transform);
 						// Local offset of the mark inside the slot, right of and below the slot's
 						// pivot.
@@ -314,7 +314,7 @@ public class InventoryItemPart : InventoryItem
 				}
 				else if (crystalSprite != null)
 				{
-					UnityEngine.Object.Destroy(crystalSprite);
+					Destroy(crystalSprite);
 					crystalSprite = null;
 				}
 			}

@@ -94,7 +94,7 @@ public class MapPointHolder : MonoBehaviour
                 continue;
             }
             GameObject routePoint = null;
-            routePoint = Instantiate(iconPrefab) as GameObject;
+            routePoint = Instantiate(iconPrefab);
             routePoint.name = "icon" + _point.name;
             routePoint.transform.SetParent(pointsContainer);
             icons.Add(routePoint);

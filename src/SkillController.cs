@@ -224,7 +224,7 @@ public class SkillController : MonoBehaviour
 
         try
         {
-            skill.steps = (int) (Mathf.FloorToInt(healthCounter * 100f));
+            skill.steps = Mathf.FloorToInt(healthCounter * 100f);
             skill.prefab.bar.SetMax(25);
             skill.prefab.bar.SetCurrent(skill.steps);
         }
@@ -253,7 +253,7 @@ public class SkillController : MonoBehaviour
         {
             try
             {
-                skill.steps = (int) (Mathf.FloorToInt(starveCounter * 100f));
+                skill.steps = Mathf.FloorToInt(starveCounter * 100f);
                 skill.prefab.bar.SetMax(25);
                 skill.prefab.bar.SetCurrent(skill.steps);
             }
@@ -281,7 +281,7 @@ public class SkillController : MonoBehaviour
 
         try
         {
-            skill.steps = (int) (Mathf.FloorToInt(energyCounter * 100f));
+            skill.steps = Mathf.FloorToInt(energyCounter * 100f);
             skill.prefab.bar.SetMax(100);
             skill.prefab.bar.SetCurrent(skill.steps);
         }
