@@ -23,8 +23,7 @@ public class FlyingStarPoint : MonoBehaviour
     public void UpdateState()
     {
         // The trigger button shows only while the marker has the inactive type.
-        bool needActive = mapaPoint.type == inactivePointType;
-        buttonTrigger.SetActive(needActive);
+        buttonTrigger.SetActive(mapaPoint.type == inactivePointType);
     }
 
     public void FindSmallPoint()

@@ -338,10 +338,9 @@ public class GameController : MonoBehaviour
 	//Функция обработки срабатывания триггеров лута
 	public void ProcessLoot(Collider other, bool isEnter)
 	{
-        bool value = true;
 		// Any exit hides the loot button, even when other loot is still in range, until the next
 		// enter shows it again.
-		btnLoot.SetActive(isEnter ? value : false);
+		btnLoot.SetActive(isEnter);
 
 		if (isEnter)
 		{
@@ -413,26 +412,26 @@ public class GameController : MonoBehaviour
                     }
 
 
-                    int cnt = itemLoot.loot.Count;
-                    int idxstart = 0;
+                    int count = itemLoot.loot.Count;
+                    int index = 0;
 					bool killAfterLoot = true;
                     // The loop runs once per entry in the original count, but it always reads the
-                    // entry at idxstart. The index moves on only when an entry is skipped. After a
+                    // entry at index. The index moves on only when an entry is skipped. After a
                     // take, the same index is read again, which relies on TakeItem removing that
                     // entry so the next one shifts into its place.
-                    for (int i = 0, im = cnt; i < im; i++)
+                    for (int i = 0; i < count; i++)
                     {
-                        Loot attempt = itemLoot.loot[idxstart];
+                        Loot attempt = itemLoot.loot[index];
                         //Первым делом смотрим место в рюкзаке
                         if (inventoryBackpack.FreeSpaceForItem(attempt.item) < attempt.minCount && !inventoryBackpack.HaveItem(attempt.item))
                         {
                             //бросить попридется
                             killAfterLoot = false;
-                            idxstart++;
+                            index++;
                             continue;
                         }
                         LootTheItem(attempt.item, attempt.minCount);
-                        itemLoot.TakeItem(idxstart);
+                        itemLoot.TakeItem(index);
                         FlurryTracker.Instance.pSetEventKeyVal("Harvest Item", attempt.item);
 
                     }
@@ -499,11 +498,8 @@ public class GameController : MonoBehaviour
 
         inventoryBackpack.gridLayoutGroup.enabled = true;
 
-        int item_count = count;
-
         if (inventoryBackpack.HaveItem(type))
         {
-            item_count = inventoryBackpack.GetItemCount(type) + count;
             // An item that already has a stack is always accepted, with no free-space check.
             canloot = true;
         }
@@ -518,7 +514,6 @@ public class GameController : MonoBehaviour
                 print("Inventory is full");
                 lootJournal.AddText("My inventory is full", null); 
                 canloot = false;
-                item_count = 0;
             }
         }
 

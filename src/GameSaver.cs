@@ -198,14 +198,12 @@ public class GameSaver : MonoBehaviour
 			p.mapaPoint.ChangeTo((MapPointHolder.MapPointType)PlayerPrefs.GetInt("StarPoint" + p.ident, (int)p.mapaPoint.type));
 			p.UpdateState();
 		}
-		InventoryHotPanel ihp = InventoryHotPanel.Instance;
-
 		int fastCount = PlayerPrefs.GetInt("FastAccessCount", 0);
 		// Indexing itemsDictionary throws if a saved key is no longer in the backpack.
 		for(int i = 0; i < fastCount; i++)
 		{
-			string _key = PlayerPrefs.GetString("FastAccess" + i, string.Empty);
-			InventoryHotPanel.Instance.AddItem(InventoryBackpack.Instance.itemsDictionary[_key]);
+			string key = PlayerPrefs.GetString("FastAccess" + i, string.Empty);
+			InventoryHotPanel.Instance.AddItem(InventoryBackpack.Instance.itemsDictionary[key]);
 		}
 
 	}
@@ -343,10 +341,9 @@ public class GameSaver : MonoBehaviour
 			PlayerPrefs.SetInt("StarPoint" + p.ident, (int)p.mapaPoint.type);
 		}
 
-		InventoryHotPanel ihp = InventoryHotPanel.Instance;
 		int t = 0;
 		// The key index follows dictionary enumeration order, and FastAccessCount is written last.
-		foreach(KeyValuePair<string, InventoryItemParent> kvp in ihp.itemsDictionary)
+		foreach(KeyValuePair<string, InventoryItemParent> kvp in InventoryHotPanel.Instance.itemsDictionary)
 		{
 			PlayerPrefs.SetString("FastAccess" + t, kvp.Key);
 			t++;

@@ -226,27 +226,25 @@ public class InventoryItemPart : InventoryItem
 
 	public void Loot()
 	{
-		int overflow = 0;
-		// UpdateItemCount fills overflow, and that amount is removed from the box only when
+		// UpdateItemCount fills moved, and that amount is removed from the box only when
 		// canloot is set.
-		InventoryBackpackBox.Instance.UpdateItemCount(type, count, out overflow);
+		InventoryBackpackBox.Instance.UpdateItemCount(type, count, out int moved);
 		if (GameController.Instance.canloot)
 		{
-			BoxPack.Instance.RemoveItem(type, overflow);
+			BoxPack.Instance.RemoveItem(type, moved);
 		}
-		Debug.Log("Loot " + type + " " + overflow);
+		Debug.Log("Loot " + type + " " + moved);
 	}
 
 	public void Poot()
 	{
-		int overflow = 0;
 		// Both backpack views lose items only when the box accepted them.
-		if (BoxPack.Instance.UpdateItemCount(type, count, out overflow))
+		if (BoxPack.Instance.UpdateItemCount(type, count, out int moved))
 		{
-			InventoryBackpack.Instance.RemoveItem(type, overflow);
-			InventoryBackpackBox.Instance.RemoveItem(type, overflow);
+			InventoryBackpack.Instance.RemoveItem(type, moved);
+			InventoryBackpackBox.Instance.RemoveItem(type, moved);
 		}
-		Debug.Log("Poot " + type + " " + overflow);
+		Debug.Log("Poot " + type + " " + moved);
 	}
 
 	public void Wear()
@@ -275,8 +273,7 @@ public class InventoryItemPart : InventoryItem
 			GameController.Instance.ConsumeItem(ItemsSetup.Instance.magicCrystal.itemID);
 			// Turning the first equipped entry off and on reruns the OnEnable handlers on it and
 			// its active children, so they redraw with the new state.
-			KeyValuePair<string, InventoryItemParent> keyValuePair = InventoryEquipped.Instance.itemsDictionary.ElementAt(0);
-			keyValuePair.Value.gameObject.SetActive(false);
+			InventoryEquipped.Instance.itemsDictionary.ElementAt(0).Value.gameObject.SetActive(false);
 			InventoryEquipped.Instance.itemsDictionary.ElementAt(0).Value.gameObject.SetActive(true);
 			InventoryBackpack.Instance.CheckAllCrystals();
 			FlurryTracker.Instance.pSetEventKeyVal("Use Item", type);

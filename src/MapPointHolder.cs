@@ -93,8 +93,7 @@ public class MapPointHolder : MonoBehaviour
             {
                 continue;
             }
-            GameObject routePoint = null;
-            routePoint = Instantiate(iconPrefab);
+            GameObject routePoint = Instantiate(iconPrefab);
             routePoint.name = "icon" + _point.name;
             routePoint.transform.SetParent(pointsContainer);
             icons.Add(routePoint);

@@ -142,7 +142,6 @@ public class Parser : ScriptableObject {
     /// </summary>
     public List<ParseLootElement> ParseLootTable() {
         List<ParseLootElement> returnData = new List<ParseLootElement>();
-        List<Loot> lResult = new List<Loot>();
 
         for (int i = 0; i < lootTable.Length; i++) {
             ParseLootElement temp = new ParseLootElement();

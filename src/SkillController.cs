@@ -300,9 +300,7 @@ public class SkillController : MonoBehaviour
         }
 
         // Level 0 gives 1.0, level 5 about 0.67 and level 10 0.33.
-        float value = 0.33f + 0.067f * (10 - skill.level);
-
-        return value;
+        return 0.33f + 0.067f * (10 - skill.level);
     }
 
     /// <summary>
