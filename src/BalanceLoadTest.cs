@@ -48,14 +48,14 @@ public class BalanceLoadTest : MonoBehaviour {
         }
     }
 
-    private void OnLoad(string id, bool succsess) {
+    private void OnLoad(string id, bool success) {
         // Callbacks for other books are ignored.
         if (id == bookId) {
             var balance = oJexqTuf402jNad2498Loc4157wWVgSrKJeHl.ReadSheet<CharInfo>(bookId, "characters");
 
             // A null sheet means no rows, whichever source answered.
             if (balance != null) {
-                charText.text += succsess ? "Облако доступно\nЗагружены данные из <b>облака</b>\n" :
+                charText.text += success ? "Облако доступно\nЗагружены данные из <b>облака</b>\n" :
                     "<color=red>Облако недоступно</color>\nЗагружены данные из <b>файла</b>\n";
 
                 for (int i = 0; i < balance.Length; i++) {
@@ -63,7 +63,7 @@ public class BalanceLoadTest : MonoBehaviour {
                         "<color=red>" + balance[i].health + "</color>\n";
                 }
             } else {
-                charText.text += succsess ? "Облако доступно\nДанных нет\n" :
+                charText.text += success ? "Облако доступно\nДанных нет\n" :
                     "<color=red>Облако недоступно</color>\nДанных в файле нет\n";
             }
             balanceLoaded = true;

@@ -48,19 +48,19 @@ public class BuildSaverFile : MonoBehaviour
             element.rootId = FindRootObject(tr);
         }
 
-        LootItem l = tr.GetComponent<LootItem>();
-        if (l == null)
-            l = tr.GetComponent<Chest>();
-        if (l != null)
+        LootItem lootItem = tr.GetComponent<LootItem>();
+        if (lootItem == null)
+            lootItem = tr.GetComponent<Chest>();
+        if (lootItem != null)
         {
-            element.lootM = new LootElement[l.loot.Count];
-            for (int i = 0; i < l.loot.Count; i++)
+            element.lootM = new LootElement[lootItem.loot.Count];
+            for (int i = 0; i < lootItem.loot.Count; i++)
             {
                 element.lootM[i] = new LootElement();
-                element.lootM[i].type = l.loot[i].item;
+                element.lootM[i].type = lootItem.loot[i].item;
                 // Only maxCount is kept. On load, minCount and maxCount are both set to it, so the
                 // chest gets exactly that count back.
-                element.lootM[i].count = l.loot[i].maxCount;
+                element.lootM[i].count = lootItem.loot[i].maxCount;
             }
         }
 
@@ -88,11 +88,11 @@ public class BuildSaverFile : MonoBehaviour
         return 0;
     }
 
-    public void ClearBuild(GameObject target2destroy)
+    public void ClearBuild(GameObject target)
     {
         for (int i = 0; i < builds.Count; i++)
         {
-            if (builds[i].go == target2destroy.GetInstanceID())
+            if (builds[i].go == target.GetInstanceID())
             {
                 builds.Remove(builds[i]);
             }
@@ -123,17 +123,17 @@ public class BuildSaverFile : MonoBehaviour
             builds[i].position = instanceObject[builds[i].go].transform.position;
             builds[i].rotation = instanceObject[builds[i].go].transform.rotation;
 
-            LootItem l = instanceObject[builds[i].go].GetComponent<LootItem>();
-            if (l == null)
-                l = instanceObject[builds[i].go].GetComponent<Chest>();
-            if (l != null)
+            LootItem lootItem = instanceObject[builds[i].go].GetComponent<LootItem>();
+            if (lootItem == null)
+                lootItem = instanceObject[builds[i].go].GetComponent<Chest>();
+            if (lootItem != null)
             {
-                builds[i].lootM = new LootElement[l.loot.Count];
-                for (int k = 0; k < l.loot.Count; k++)
+                builds[i].lootM = new LootElement[lootItem.loot.Count];
+                for (int k = 0; k < lootItem.loot.Count; k++)
                 {
                     builds[i].lootM[k] = new LootElement();
-                    builds[i].lootM[k].type = l.loot[k].item;
-                    builds[i].lootM[k].count = l.loot[k].maxCount;
+                    builds[i].lootM[k].type = lootItem.loot[k].item;
+                    builds[i].lootM[k].count = lootItem.loot[k].maxCount;
                 }
             }
         }
@@ -148,30 +148,30 @@ public class BuildSaverFile : MonoBehaviour
         instanceObject = new Dictionary<int, GameObject>();
         for (int i = 0; i < builds.Count; i++)
         {
-            GameObject tr = Instantiate(ItemsSetup.Instance.GetPrefab(builds[i].it), builds[i].position, builds[i].rotation);
+            GameObject build = Instantiate(ItemsSetup.Instance.GetPrefab(builds[i].it), builds[i].position, builds[i].rotation);
             // While loading, the dictionary is keyed by the saved ID, so later records still find
             // their root through the stored rootId. A root must come earlier in builds than the
             // objects parented to it.
-            instanceObject.Add(builds[i].go, tr);
+            instanceObject.Add(builds[i].go, build);
             if (instanceObject.ContainsKey(builds[i].rootId))
             {
-                Transform t = FindChild(instanceObject[builds[i].rootId].transform, builds[i].parentName);
-                tr.transform.SetParent(t);
-                tr.transform.localPosition = Vector3.zero;
-                tr.transform.GetComponentInParent<CreatorMeshPlace>().isEmpty = false;
+                Transform place = FindChild(instanceObject[builds[i].rootId].transform, builds[i].parentName);
+                build.transform.SetParent(place);
+                build.transform.localPosition = Vector3.zero;
+                build.transform.GetComponentInParent<CreatorMeshPlace>().isEmpty = false;
             }
 
-            if (tr.GetComponent<Chest>())
+            if (build.GetComponent<Chest>())
             {
-                Chest c = tr.GetComponent<Chest>();
-                c.loot = new List<Loot>();
-                c.generate = false;
-                for (int l = 0; l < builds[i].lootM.Length; l++)
+                Chest chest = build.GetComponent<Chest>();
+                chest.loot = new List<Loot>();
+                chest.generate = false;
+                for (int j = 0; j < builds[i].lootM.Length; j++)
                 {
-                    c.loot.Add(new Loot());
-                    c.loot[l].itemObj = ItemsSetup.Instance.GetStats(builds[i].lootM[l].type);
-                    c.loot[l].maxCount = builds[i].lootM[l].count;
-                    c.loot[l].minCount = c.loot[l].maxCount;
+                    chest.loot.Add(new Loot());
+                    chest.loot[j].itemObj = ItemsSetup.Instance.GetStats(builds[i].lootM[j].type);
+                    chest.loot[j].maxCount = builds[i].lootM[j].count;
+                    chest.loot[j].minCount = chest.loot[j].maxCount;
                 }
             }
             
@@ -192,12 +192,12 @@ public class BuildSaverFile : MonoBehaviour
     Transform FindChild (Transform tr, string name)
     {
         // The first place whose GameObject name matches wins. If none matches, the result is null.
-        CreatorMeshPlace[] placePlaces = tr.GetComponentsInChildren<CreatorMeshPlace>();
-        for (int i = 0; i < placePlaces.Length; i++)
+        CreatorMeshPlace[] places = tr.GetComponentsInChildren<CreatorMeshPlace>();
+        for (int i = 0; i < places.Length; i++)
         {
-            if (name == placePlaces[i].gameObject.name)
+            if (name == places[i].gameObject.name)
             {
-                return placePlaces[i].transform;
+                return places[i].transform;
             }
         }
         return null;

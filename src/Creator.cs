@@ -28,7 +28,7 @@ public class Creator : MonoBehaviour
         {
             return;
         }
-        Transform player = GameController.Instance.pltr;
+        Transform player = GameController.Instance.playerTransform;
         CreatorMeshPlace place = NearestPlace(player.position);
         if (place != null)
         {

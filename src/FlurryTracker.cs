@@ -48,10 +48,10 @@ public class FlurryTracker : MonoBehaviour
 
 
 		appname = zHAi1970Jw2293Swe1835KOuU.krrdnwkkK4134m2294v9593crGnNQqA.bundleIdentifier;
-		string[] apptmp = appname.Split('.');
+		string[] appParts = appname.Split('.');
 		// Keeps the third dot-separated part plus a space: "com.studio.game" becomes "game ".
 		// Fewer than three parts throws IndexOutOfRangeException.
-		appname = apptmp[2] + " ";
+		appname = appParts[2] + " ";
 	}
 
 

@@ -30,21 +30,21 @@ public class FlyingStarPoint : MonoBehaviour
     {
         //открыть окно возможной награды за поиск мелкой звезды
         FlyingStarPoint[] smallPoints = FindObjectsOfType<FlyingStarPoint>();
-        int finded = 0;
+        int found = 0;
 
         foreach (var point in smallPoints)
         {
             MapPointHolder.MapPointType mapPointType = point.GetComponent<MapaPoint>().type;
             if (mapPointType == MapPointHolder.MapPointType.SmallStar_Full)
             {
-                finded++;
+                found++;
             }
         }
 
         // The reward range grows with each filled small star. With 3 found it is 50 to 100.
         GameController.Instance.OpenSmallPointWindow(
-            20 + finded * 10,
-            40 + finded * 20
+            20 + found * 10,
+            40 + found * 20
             );
     }
 }

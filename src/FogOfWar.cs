@@ -46,15 +46,15 @@ public class FogOfWar : MonoBehaviour
     {
         // mask must be set by LoadMask or CreateNewMask before the first call, including the
         // coroutine's first tick.
-        Vector3 positionOnMap = stats.GlobalToMap(GameController.Instance.pltr.position);
+        Vector3 positionOnMap = stats.GlobalToMap(GameController.Instance.playerTransform.position);
 
-        float RECT_HALF_WIDTH = maskSprite.GetComponent<RectTransform>().rect.width;
-        float RECT_HALF_HEIGHT = maskSprite.GetComponent<RectTransform>().rect.height;
+        float mapWidth = maskSprite.GetComponent<RectTransform>().rect.width;
+        float mapHeight = maskSprite.GetComponent<RectTransform>().rect.height;
 
         // The same as (x / w + 0.5) * 64, so map x from -w/2 to w/2 maps to pixels 0 to 64. With w
         // = 200, x = 50 gives 48.
-        int maskPositionX = Mathf.RoundToInt((positionOnMap.x / RECT_HALF_WIDTH * 2 + 1) / 2f * TEXTURE_WIDTH);
-        int maskPositionY = Mathf.RoundToInt((positionOnMap.y / RECT_HALF_HEIGHT * 2 + 1) / 2f * TEXTURE_HEIGHT);
+        int maskPositionX = Mathf.RoundToInt((positionOnMap.x / mapWidth * 2 + 1) / 2f * TEXTURE_WIDTH);
+        int maskPositionY = Mathf.RoundToInt((positionOnMap.y / mapHeight * 2 + 1) / 2f * TEXTURE_HEIGHT);
 
         FillAtPoint(maskPositionX, maskPositionY);
 

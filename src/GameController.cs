@@ -50,7 +50,7 @@ public class GameController : MonoBehaviour
         SceneManager.LoadScene(0);
     }
 
-    #endregion CrashGameSaver
+    #endregion
 
     #region Аниматоры и звуки
     [Header("Аниматоры")]
@@ -81,7 +81,7 @@ public class GameController : MonoBehaviour
     public GameSaver saver;
 
     [HideInInspector]
-    public Transform pltr, wttr;
+    public Transform playerTransform, waterTransform;
 
     private InventoryBackpack inventoryBackpack;
     #endregion
@@ -605,21 +605,21 @@ public class GameController : MonoBehaviour
     /// </summary>
     public void poot2backpack()
     {
-        List<string> typel = new List<string>();
-        List<int> countl = new List<int>();
+        List<string> types = new List<string>();
+        List<int> counts = new List<int>();
 
         foreach (var type in ItemsSetup.Instance.itemsDictionary.Keys)
         {
 
             if (BoxPack.Instance.HaveItem(type))
             {
-                typel.Add(type);
-                countl.Add(BoxPack.Instance.GetItemCount(type));
+                types.Add(type);
+                counts.Add(BoxPack.Instance.GetItemCount(type));
             }
 
         }
 
-        poot2backpack(typel, countl);
+        poot2backpack(types, counts);
 
 
         foreach (var type in ItemsSetup.Instance.itemsDictionary.Keys)
@@ -981,8 +981,8 @@ public class GameController : MonoBehaviour
 
         inventoryBackpack = InventoryBackpack.Instance;
 
-        pltr = playerController.transform;
-        wttr = GameObject.Find("WaterProDaytime").transform;
+        playerTransform = playerController.transform;
+        waterTransform = GameObject.Find("WaterProDaytime").transform;
         creator = GameObject.FindObjectOfType<Creator>();
     }
 
@@ -1109,10 +1109,10 @@ public class GameController : MonoBehaviour
 
 
 
-        var smg = FindObjectOfType<MarketContainer>();
-        if (smg)
+        var market = FindObjectOfType<MarketContainer>();
+        if (market)
         {
-            smg.UpdateItems();
+            market.UpdateItems();
         }
     }
 

@@ -31,12 +31,12 @@ public class GameSaver : MonoBehaviour
 		pd.playerLVL = PlayerPrefs.GetInt ("playerLVL", 1);
 		FlurryTracker.Instance.pSetEventStr("Start Level 0");
 		
-		int[] XPg = {0, 100, 300, 650, 1200, 2000, 3100, 4550, 6400, 8700, 11500, 61500};
+		int[] xpList = {0, 100, 300, 650, 1200, 2000, 3100, 4550, 6400, 8700, 11500, 61500};
 		
-		// XPg[L] is the XP needed to reach level L+1 and XPg[L-1] the floor of level L; with a
+		// xpList[L] is the XP needed to reach level L+1 and xpList[L-1] the floor of level L; with a
 		// saved level 1 that is 100 and 0. A level outside 1..11 throws here.
-		pd.playerXPtogetLVL = XPg[pd.playerLVL];
-		pd.playerXPtogetLVLprev = XPg[pd.playerLVL-1];
+		pd.playerXPtogetLVL = xpList[pd.playerLVL];
+		pd.playerXPtogetLVLprev = xpList[pd.playerLVL-1];
 		
 		pd.PlayerXPAdd (0);
 		
@@ -190,9 +190,9 @@ public class GameSaver : MonoBehaviour
 		
 		gm.fog.LoadMask(GameController.Instance.LoadTextureFromFile("fogOfWar"));
 				
-		FlyingStarPoint[] StarPoints = GameObject.FindObjectsOfType<FlyingStarPoint>();
+		FlyingStarPoint[] starPoints = GameObject.FindObjectsOfType<FlyingStarPoint>();
 		
-		foreach(FlyingStarPoint p in StarPoints)
+		foreach(FlyingStarPoint p in starPoints)
 		{
 			// A missing key keeps the point's current type.
 			p.mapaPoint.ChangeTo((MapPointHolder.MapPointType)PlayerPrefs.GetInt("StarPoint" + p.ident, (int)p.mapaPoint.type));
@@ -334,9 +334,9 @@ public class GameSaver : MonoBehaviour
 		}
 		
 		GameController.Instance.SaveTextureToFile(gm.fog.mask, "fogOfWar");
-		FlyingStarPoint[] StarPoints = GameObject.FindObjectsOfType<FlyingStarPoint>();
+		FlyingStarPoint[] starPoints = GameObject.FindObjectsOfType<FlyingStarPoint>();
 		
-		foreach(FlyingStarPoint p in StarPoints)
+		foreach(FlyingStarPoint p in starPoints)
 		{
 			PlayerPrefs.SetInt("StarPoint" + p.ident, (int)p.mapaPoint.type);
 		}

@@ -165,22 +165,22 @@ public class GradeGenerator : MonoBehaviour {
 	}
 
 	public List<Loot> GenerateLoot(itemsGrade grade){
-		List<Loot> _loot = new List<Loot>();
+		List<Loot> loot = new List<Loot>();
 
 		Chance chance = GetChance (grade);
 		for (int i = 0; i < chance.countLSlot; i++)
 			if (UnityEngine.Random.Range (0, 100) <= chance.LowK) {
-				_loot.Add (GenLoot (chance.countLObjmin, chance.countLObjmax, lowGradeItems));
+				loot.Add (GenLoot (chance.countLObjmin, chance.countLObjmax, lowGradeItems));
 			}
 		for(int i = 0; i < chance.countNSlot; i++)
 			if (UnityEngine.Random.Range (0, 100) <= chance.NormalK) {
-				_loot.Add (GenLoot(chance.countNObjmin, chance.countNObjmax, normalGradeItems));
+				loot.Add (GenLoot(chance.countNObjmin, chance.countNObjmax, normalGradeItems));
 			}
 		for(int i = 0; i < chance.countRSlot; i++)
 			if (UnityEngine.Random.Range (0, 100) <= chance.Rare) {
-				_loot.Add (GenLoot (chance.countRObjmin, chance.countRObjmax, rareGradeItems));
+				loot.Add (GenLoot (chance.countRObjmin, chance.countRObjmax, rareGradeItems));
 			}
-		return _loot;
+		return loot;
 	}
 
 

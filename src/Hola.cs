@@ -43,14 +43,14 @@ public class Hola:MonoBehaviour
 
 		// A single static delegate is reused across Starts. Choice 1 maps to true and anything
 		// else to false.
-		if(cp == null){
-			cp = delegate(int choice) {
+		if(selectionCallback == null){
+			selectionCallback = delegate(int choice) {
 				if(onSelectionListener != null){
 					onSelectionListener(choice==1);
 				}
 			};
 		}
-		io.topvpn.vpn_api.api.selection_listener = cp;
+		io.topvpn.vpn_api.api.selection_listener = selectionCallback;
 
 		// States other than 0 and 1 skip init entirely.
 		if(currentState == 1){
@@ -60,7 +60,7 @@ public class Hola:MonoBehaviour
 		}
 	}
 
-	private static Action<int> cp;
+	private static Action<int> selectionCallback;
 
 	public static void SubscribeSelectionListener(Action<bool> action){
 		onSelectionListener += action;

@@ -187,7 +187,7 @@ public class ItemsSetup : MonoBehaviour
 	}
 
 	public List<Recipe> GetIncludes(string id){
-		var _r = new List<Recipe>();
+		var includes = new List<Recipe>();
 		for(int i = 0; i < recipes.Count; i++){
 			if(recipes[i] == null){
 				recipes.RemoveAt(i);
@@ -196,13 +196,13 @@ public class ItemsSetup : MonoBehaviour
 			}
 			for(int k = 0; k < recipes[i].ingredients.Length; k++){
 				if(recipes[i].ingredients[k].type.itemID == id){
-					_r.Add(recipes[i]);
+					includes.Add(recipes[i]);
 					// A recipe is added once even if several of its ingredients match.
 					break;
 				}
 			}
 		}
-		return _r;
+		return includes;
 	}
 
 	public ParseLootElement GetLoot(string tabletag){

@@ -88,34 +88,34 @@ public class MapPointHolder : MonoBehaviour
 
         for (int i = 0; i < points.Length; i++)
         {
-            MapaPoint _point = points[i];
-            if (_point.type == MapPointType.Boss && !showBosses)
+            MapaPoint point = points[i];
+            if (point.type == MapPointType.Boss && !showBosses)
             {
                 continue;
             }
-            GameObject routePoint = Instantiate(iconPrefab);
-            routePoint.name = "icon" + _point.name;
-            routePoint.transform.SetParent(pointsContainer);
-            icons.Add(routePoint);
+            GameObject icon = Instantiate(iconPrefab);
+            icon.name = "icon" + point.name;
+            icon.transform.SetParent(pointsContainer);
+            icons.Add(icon);
             // sprites needs an entry for every type index in use, up to 7 for Chest.
-            routePoint.GetComponent<Image>().sprite = sprites[(int)_point.type];
-            routePoint.transform.localPosition = GlobalToMap(_point.transform.position);
+            icon.GetComponent<Image>().sprite = sprites[(int)point.type];
+            icon.transform.localPosition = GlobalToMap(point.transform.position);
 
-            if (_point.type == MapPointType.Player)
+            if (point.type == MapPointType.Player)
             {
                 // Uses localEulerAngles, so any rotation of the player's parent is left out.
-                routePoint.transform.localEulerAngles = new Vector3(0, 0, -_point.transform.localEulerAngles.y);
+                icon.transform.localEulerAngles = new Vector3(0, 0, -point.transform.localEulerAngles.y);
             }
             else
             {
                 // Every other icon gets a fixed 180-degree turn about x, whatever its object's
                 // orientation.
-                routePoint.transform.localEulerAngles = new Vector3(180, 0, 0);
+                icon.transform.localEulerAngles = new Vector3(180, 0, 0);
             }
 
-            if (_point.type == MapPointType.Boss)
+            if (point.type == MapPointType.Boss)
             {
-                bosses.Add(routePoint);
+                bosses.Add(icon);
             }
         }
 

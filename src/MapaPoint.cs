@@ -29,10 +29,10 @@ public class MapaPoint : MonoBehaviour
     {
         foreach (var value in System.Enum.GetValues(typeof(MapPointHolder.MapPointType)))
         {
-            MapPointHolder.MapPointType _type = (MapPointHolder.MapPointType)value;
-            if (type == _type.ToString())
+            MapPointHolder.MapPointType pointType = (MapPointHolder.MapPointType)value;
+            if (type == pointType.ToString())
             {
-                ChangeTo(_type);
+                ChangeTo(pointType);
                 break;
             }
         }

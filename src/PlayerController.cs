@@ -107,17 +107,17 @@ public class PlayerController : MonoBehaviour {
 		return -1;
 	}
 
-	public void OnTriggerEnter(Collider Coll){
+	public void OnTriggerEnter(Collider other){
 		// Stations are tracked while their trigger overlaps the player. An exit without a matching
 		// enter leaves the list unchanged.
-		if(Coll.gameObject.GetComponent<CraftingObject>()){
-			this.craftingObjects.Add(Coll.GetComponent<CraftingObject>());
+		if(other.gameObject.GetComponent<CraftingObject>()){
+			this.craftingObjects.Add(other.GetComponent<CraftingObject>());
 		}
 	}
 
-	public void OnTriggerExit(Collider Coll){
-		if(Coll.gameObject.GetComponent<CraftingObject>()){
-			this.craftingObjects.Remove(Coll.GetComponent<CraftingObject>());
+	public void OnTriggerExit(Collider other){
+		if(other.gameObject.GetComponent<CraftingObject>()){
+			this.craftingObjects.Remove(other.GetComponent<CraftingObject>());
 		}
 	}
 }

@@ -12,7 +12,7 @@ public class PlayerData : MonoBehaviour
 {
     public float lastHealth;
 
-    [HideInInspector] private int _scores2;
+    [HideInInspector] private int _scores;
 
     public int Score;
     public GameState gameState;
@@ -210,12 +210,12 @@ public class PlayerData : MonoBehaviour
 
     public int scores
     {
-        get { return _scores2; }
+        get { return _scores; }
         set
         {
-            _scores2 = value;
-            scoreText.text = _scores2.ToString();
-            scoreMarketText.text = _scores2.ToString();
+            _scores = value;
+            scoreText.text = _scores.ToString();
+            scoreMarketText.text = _scores.ToString();
         }
     }
 

@@ -74,27 +74,27 @@ public class SkillController : MonoBehaviour
     {
         for (int i = 0; i < skills.Count; i++)
         {
-            var r = Instantiate(skillRowPrefab, skillListContainer);
-            r.transform.localScale = Vector3.one;
-            var rp = r.GetComponent<SkillPrefab>();
-            rp.name.text = skills[i].name;
-            rp.id.text = skills[i].level.ToString();
-            rp.icon.sprite = skills[i].iconImage;
-            rp.bar.SetCurrent(skills[i].steps);
-            rp.bar.SetMax(stepsCap[skills[i].level]);
-            skills[i].prefab = rp;
+            var row = Instantiate(skillRowPrefab, skillListContainer);
+            row.transform.localScale = Vector3.one;
+            var prefab = row.GetComponent<SkillPrefab>();
+            prefab.name.text = skills[i].name;
+            prefab.id.text = skills[i].level.ToString();
+            prefab.icon.sprite = skills[i].iconImage;
+            prefab.bar.SetCurrent(skills[i].steps);
+            prefab.bar.SetMax(stepsCap[skills[i].level]);
+            skills[i].prefab = prefab;
 
             // The skill type is copied on each iteration, so each button's handler adds to its own
             // skill and not to the last one in the loop.
-            var q = skills[i].skillType;
-            rp.button.triggers[0].callback.AddListener((data) =>
+            var skillType = skills[i].skillType;
+            prefab.button.triggers[0].callback.AddListener((data) =>
             {
                 if (availibleSkills > 0)
                 {
                     availibleSkills -= 1;
                     // Spending a point adds 10 steps. That is a full level at level 0 but only a
                     // fraction at higher levels.
-                    AddStep(q, 10);
+                    AddStep(skillType, 10);
                     UpdateInterface();
                 }
             });
@@ -124,11 +124,11 @@ public class SkillController : MonoBehaviour
     {
         freeSkillsText.text = "Skill points: " + availibleSkills.ToString();
 
-        PlayerData PD = GameController.Instance.playerData;
+        PlayerData playerData = GameController.Instance.playerData;
 
-        healthStatText.text = string.Format("{1}/{2}", "Health",((int)PD.healthCurrent).ToString(), PD.healthMax);
-        foodStatText.text = string.Format("{1}/{2}", "Food",((int)PD.fulnessCurrent).ToString(), PD.fulnessMax);
-        energyStatText.text = string.Format("{1}/{2}", "Energy", ((int)PD.energyCurrent).ToString(), PD.energyMax);
+        healthStatText.text = string.Format("{1}/{2}", "Health",((int)playerData.healthCurrent).ToString(), playerData.healthMax);
+        foodStatText.text = string.Format("{1}/{2}", "Food",((int)playerData.fulnessCurrent).ToString(), playerData.fulnessMax);
+        energyStatText.text = string.Format("{1}/{2}", "Energy", ((int)playerData.energyCurrent).ToString(), playerData.energyMax);
 
         foreach (Skill skill in skills)
         {
@@ -291,9 +291,9 @@ public class SkillController : MonoBehaviour
         }
     }
 
-    public float Get3xValue(Skills recipe)
+    public float Get3xValue(Skills skillType)
     {
-        Skill skill = GetSkill(recipe);
+        Skill skill = GetSkill(skillType);
         if (skill == null)
         {
             return 0f;
@@ -309,7 +309,7 @@ public class SkillController : MonoBehaviour
     /// excludes its upper bound, so a chance of c means c in 100. Levels 8 to 10 start at
     /// zero-chance entries and fall through to level 7's.
     /// </summary>
-    public void ModifyLoot(List<Loot> loot, Skills skills, bool add = true)
+    public void ModifyLoot(List<Loot> loot, Skills skill, bool add = true)
     {
         if (isUseSkill == false)
         {
@@ -321,7 +321,7 @@ public class SkillController : MonoBehaviour
             0, 64, 32, 16, 8, 4, 2, 1, 0, 0, 0
         };
 
-        int skillLevel = GetSkillLevel(skills);
+        int skillLevel = GetSkillLevel(skill);
         int modifyCount = 0;
 
         for (int i = skillLevel; i >= 0; i--)

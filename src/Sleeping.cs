@@ -45,10 +45,10 @@ public class Sleeping : MonoBehaviour {
 
     void OnTriggerEnter(Collider col){
         if (col.CompareTag("Player")) {
-            Vector3 localPos = col.transform.position;
+            Vector3 position = col.transform.position;
             // Sleeping is only offered when the player is higher than the water object, so a bed
             // reached from below the surface shows no button.
-            if (localPos.y > GameObject.Find("WaterProDaytime").transform.position.y) {
+            if (position.y > GameObject.Find("WaterProDaytime").transform.position.y) {
                 btnSleep.SetActive(true);
                 // Each entry adds one more listener; the exit handler removes them all, so an
                 // enter without a matching exit would make one press run Sleeeep more than once.

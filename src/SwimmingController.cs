@@ -10,6 +10,6 @@ public class SwimmingController : MonoBehaviour
 
     void Update()
     {
-        inWater = transform.position.y < GameController.Instance.wttr.position.y;
+        inWater = transform.position.y < GameController.Instance.waterTransform.position.y;
     }
 }

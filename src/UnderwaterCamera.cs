@@ -9,6 +9,6 @@ public class UnderwaterCamera : MonoBehaviour
 
     void Update()
     {
-        isUnder = transform.position.y < GameController.Instance.wttr.position.y;
+        isUnder = transform.position.y < GameController.Instance.waterTransform.position.y;
     }
 }
