@@ -7,11 +7,11 @@ using UnityEngine.UI;
 using UnityStandardAssets.Characters.FirstPerson;
 using Xunit;
 
-/// <summary>One test per job of GAPS section 7, driven as a player would.</summary>
+/// <summary>One test per job the game offers, driven as a player would.</summary>
 public class Jobs
 {
     [Fact]
-    public void J01_MainMenu()
+    public void MainMenu()
     {
         G.Load("menu", 1);
         Assert.True(G.On("LoadingMenu"));
@@ -32,7 +32,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J02_GameStart()
+    public void GameStart()
     {
         G.Load();
         Assert.Equal(1, PlayerPrefs.GetInt("gameStart"));
@@ -63,7 +63,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J03_SurvivalStats()
+    public void SurvivalStats()
     {
         G.Play();
         G.Give("meat", 3);
@@ -96,7 +96,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J04_Loot()
+    public void Looting()
     {
         G.Play();
         var pile = G.C<LootItem>("WoodPile");
@@ -128,7 +128,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J05_Chest()
+    public void ChestPanel()
     {
         G.Play();
         var crate = G.C<Chest>("Crate");
@@ -165,7 +165,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J06_InventoryActions()
+    public void InventoryActions()
     {
         G.Play();
         G.Give("apple", 2);
@@ -197,7 +197,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J07_EatScaledByCooking()
+    public void EatScaledByCooking()
     {
         G.Play(() => PlayerPrefs.SetInt("skillCookingLevel", 5));
         G.Give("steak", 1);
@@ -212,7 +212,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J08_Clothes()
+    public void Clothes()
     {
         G.Play();
         foreach (string c in new[] { "cap", "jacket", "bag", "backpack" }) G.Give(c, 1);
@@ -245,7 +245,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J09_WeaponEnchant()
+    public void WeaponEnchant()
     {
         G.Play();
         G.Give("axe", 1);
@@ -271,7 +271,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J10_Craft()
+    public void Craft()
     {
         G.Play();
         G.Give("wood", 5);
@@ -292,7 +292,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J11_Build()
+    public void Build()
     {
         G.Play(() => PlayerPrefs.SetInt("CurrentMission", 1));
         G.Give("floor", 1);
@@ -328,7 +328,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J12_SaveAndLoad()
+    public void SaveAndLoad()
     {
         G.Play();
         G.Give("apple", 3);
@@ -366,7 +366,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J13_NewGame()
+    public void NewGame()
     {
         G.Play(() => PlayerPrefs.SetInt("sceneInterval0", 5));
         G.Give("wood", 3);
@@ -386,7 +386,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J14_LevelsAndSkills()
+    public void LevelsAndSkills()
     {
         G.Play();
         var sc = SkillController.Instance;
@@ -415,7 +415,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J15_Missions()
+    public void Missions()
     {
         G.Play();
         var mc = G.GC.missionController;
@@ -443,7 +443,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J16_Sleep()
+    public void Sleep()
     {
         G.Play(() => { PlayerPrefs.SetInt("CurrentMission", 2); PlayerPrefs.SetInt("Health", 50); });
         var day = G.GC.daynight;
@@ -468,7 +468,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J17_FogAndMap()
+    public void FogAndMap()
     {
         G.Play();
         var fog = G.GC.fog;
@@ -488,7 +488,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J18_Stars()
+    public void Stars()
     {
         G.Play(() => PlayerPrefs.SetInt("CurrentMission", 2));
         G.Press("btnStar1");
@@ -514,7 +514,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J19_Market()
+    public void Market()
     {
         G.Play();
         G.Press("btnMarket");
@@ -544,7 +544,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J20_AdsRewards()
+    public void AdsRewards()
     {
         G.Play();
         G.GC.GetReward(0);
@@ -570,7 +570,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J21_Boat()
+    public void Boat()
     {
         G.Play(() => PlayerPrefs.SetInt("CurrentMission", 2));
         var p = G.Player;
@@ -595,7 +595,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J22_Ladder()
+    public void LadderClimb()
     {
         G.Play();
         var p = G.Player.transform;
@@ -615,7 +615,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J23_WorldHelpers()
+    public void WorldHelpers()
     {
         G.Play();
         Host.RunFrames(1);
@@ -639,7 +639,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J24_PauseAndScreens()
+    public void PauseAndScreens()
     {
         G.Play();
         var joy = G.O("Joystick").GetComponent<Canvas>();
@@ -685,7 +685,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J25_ItemsSetup()
+    public void ItemsSetupLookups()
     {
         G.Load();
         var s = ItemsSetup.Instance;
@@ -703,7 +703,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J26_BalanceParser()
+    public void BalanceParser()
     {
         G.Load();
         var s = ItemsSetup.Instance;
@@ -723,7 +723,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J27_BalanceScreen()
+    public void BalanceScreen()
     {
         G.Load("balance", 0);
         Assert.True(G.On("LoadingPanel"));
@@ -743,7 +743,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J28_Sdks()
+    public void Sdks()
     {
         G.Load("menu");
         Assert.True(FlurryTracker.Instance.CheckFlurrySession());
@@ -771,7 +771,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J29_DebugConsole()
+    public void DebugConsoleButtons()
     {
         G.Play();
         var dc = G.C<DebugConsole>("DebugConsole");
