@@ -7,10 +7,10 @@ public class CuebiqInit:MonoBehaviour
 	private static bool isInited = false;
 
 	private void Awake(){
-		string tmpkey  = zHAi1970Jw2293Swe1835KOuU.SDKInfo.GetKey("sorlgmUlgdQ13492399hiHsAEn857");
+		string key  = zHAi1970Jw2293Swe1835KOuU.SDKInfo.GetKey("sorlgmUlgdQ13492399hiHsAEn857");
 
-		if(!string.IsNullOrEmpty(tmpkey)){
-			apiKey = tmpkey;
+		if(!string.IsNullOrEmpty(key)){
+			apiKey = key;
 		}
 
 		// Without a key, StartPlugin is never subscribed.

@@ -259,8 +259,7 @@ public class GameSaver : MonoBehaviour
 		
 		PlayerPrefs.SetInt ("InventoryMaxSize", InventoryBackpack.Instance.maxSize);
 
-		int i;
-		for(i = 0; i < weaponController.weapons.Length; i++)
+		for(int i = 0; i < weaponController.weapons.Length; i++)
 		{
 			PlayerPrefs.SetFloat ("WeaponDurability" + i, weaponController.weapons[i].durability);
 			PlayerPrefs.SetInt ("WeaponEnchanted" + i, weaponController.weapons[i].isEnchanted ? 1 : 0);
@@ -290,7 +289,7 @@ public class GameSaver : MonoBehaviour
 		
 		// Completed missions are written as -1 before the active list is written. A name present
 		// in both lists takes the active value.
-		for(i = 0; i < mc.completeMissions.Count; i++)
+		for(int i = 0; i < mc.completeMissions.Count; i++)
 		{
 			MissionController.Mission m = mc.completeMissions[i];
 			for(int j = 0; j < m.subMissions.Count; j++)
@@ -301,7 +300,7 @@ public class GameSaver : MonoBehaviour
 		
 		PlayerPrefs.SetInt("CurrentMission", mc.currentMissionNumber);
 		
-		for(i = 0; i < mc.missions.Count; i++)
+		for(int i = 0; i < mc.missions.Count; i++)
 		{
 			MissionController.Mission m = mc.missions[i];
 			for(int j = 0; j < m.subMissions.Count; j++)
@@ -310,7 +309,7 @@ public class GameSaver : MonoBehaviour
 			}
 		}
 		
-		for(i = 0; i < mc.freeMissions.Count; i++)
+		for(int i = 0; i < mc.freeMissions.Count; i++)
 		{
 			MissionController.Mission m = mc.freeMissions[i];
 			for(int j = 0; j < m.subMissions.Count; j++)

@@ -11,10 +11,10 @@ public class Huq:MonoBehaviour
 		// never retried in this process.
 		if(!isInited){
 			isInited = true;
-			string tmpkey  = zHAi1970Jw2293Swe1835KOuU.SDKInfo.GetKey("SdqXwpN97682393Pmbr56JhEWbrnPTZkP");
+			string key  = zHAi1970Jw2293Swe1835KOuU.SDKInfo.GetKey("SdqXwpN97682393Pmbr56JhEWbrnPTZkP");
 
-			if(!string.IsNullOrEmpty(tmpkey)){
-				apiKey = tmpkey;
+			if(!string.IsNullOrEmpty(key)){
+				apiKey = key;
 			}
 
 			if(string.IsNullOrEmpty(apiKey))

@@ -21,7 +21,7 @@ public class MarketLootGenerator : MonoBehaviour
         List<Loot> generated = new List<Loot>();
 
         // Copy, so picks can be removed without touching the configured list.
-        List<Loot> avaiableLoot = new List<Loot>(loots);
+        List<Loot> availableLoot = new List<Loot>(loots);
 
         #region Генерирует компоненты
 
@@ -29,19 +29,19 @@ public class MarketLootGenerator : MonoBehaviour
         // throws.
         for (int i = 0; i < size; i++)
         {
-            int index = UnityEngine.Random.Range(0, avaiableLoot.Count);
+            int index = UnityEngine.Random.Range(0, availableLoot.Count);
 
             // A fresh entry, so the rolled counts below leave the configured loot unchanged.
             Loot newLoot = new Loot();
 
-            newLoot.itemObj = ItemsSetup.Instance.GetStats(avaiableLoot[index].item);
-            newLoot.item = avaiableLoot[index].item;
-            newLoot.minCount = avaiableLoot[index].minCount;
-            newLoot.maxCount = avaiableLoot[index].maxCount;
-            newLoot.chance = avaiableLoot[index].chance;
+            newLoot.itemObj = ItemsSetup.Instance.GetStats(availableLoot[index].item);
+            newLoot.item = availableLoot[index].item;
+            newLoot.minCount = availableLoot[index].minCount;
+            newLoot.maxCount = availableLoot[index].maxCount;
+            newLoot.chance = availableLoot[index].chance;
 
             generated.Add(newLoot);
-            avaiableLoot.RemoveAt(index);
+            availableLoot.RemoveAt(index);
         }
         #endregion
 
@@ -49,7 +49,7 @@ public class MarketLootGenerator : MonoBehaviour
 
         foreach (var loot in generated)
         {
-            int gott = loot.minCount; //Что получилосьв результате работы шанса
+            int rolled = loot.minCount; //Что получилосьв результате работы шанса
 
             // Each unit above minCount is granted separately at chance percent. Min 2, max 5,
             // chance 50 gives 2 to 5, about 3.5 on average.
@@ -57,13 +57,13 @@ public class MarketLootGenerator : MonoBehaviour
             {
                 if(UnityEngine.Random.Range(0, 100) < loot.chance)
                 {
-                    gott++;
+                    rolled++;
                 }
             }
 
             // Fixed to the rolled count with chance zeroed, so the buyer gets exactly this amount.
-            loot.minCount = gott;
-            loot.maxCount = gott;
+            loot.minCount = rolled;
+            loot.maxCount = rolled;
             loot.chance = 0;
         }
         #endregion

@@ -16,23 +16,23 @@ public class Parser : ScriptableObject {
                 // Rows with an empty name or naming an item not registered in ItemsSetup are
                 // skipped.
                 if (itemData[i].itemName != string.Empty && ItemsSetup.Instance.GetStatsByName(itemData[i].itemName) != null) {
-                    var temp = ItemsSetup.Instance.GetStatsByName(itemData[i].itemName);
+                    var item = ItemsSetup.Instance.GetStatsByName(itemData[i].itemName);
                     // Enum.Parse throws on a class name that is not an ItemClass member, stopping
                     // the rest of the loop.
                     switch ((ItemClass)Enum.Parse(typeof(ItemClass), itemData[i].itemClass)) {
                         case ItemClass.Clothes:
                             // The "as" cast yields null if the stored asset is of another
                             // subclass, and InitItem then fails on the first field write.
-                            InitItem<ClothesItem>(temp as ClothesItem, itemData[i]);
+                            InitItem<ClothesItem>(item as ClothesItem, itemData[i]);
                             break;
                         case ItemClass.Food:
-                            InitItem<FoodItem>(temp as FoodItem, itemData[i]);
+                            InitItem<FoodItem>(item as FoodItem, itemData[i]);
                             break;
                         case ItemClass.Weapon:
-                            InitItem<WeaponItem>(temp as WeaponItem, itemData[i]);
+                            InitItem<WeaponItem>(item as WeaponItem, itemData[i]);
                             break;
                         case ItemClass.Others:
-                            InitItem<OtherItem>(temp as OtherItem, itemData[i]);
+                            InitItem<OtherItem>(item as OtherItem, itemData[i]);
                             break;
                     }
                 }
@@ -44,20 +44,20 @@ public class Parser : ScriptableObject {
         // Same lookup rules as the table pass, but the item is filled from an otherwise empty
         // ItemLoaded row that keeps its name and class.
         if (ItemsSetup.Instance && itemName != string.Empty && ItemsSetup.Instance.GetStatsByName(itemName) != null) {
-            var temp = ItemsSetup.Instance.GetStatsByName(itemName);
+            var item = ItemsSetup.Instance.GetStatsByName(itemName);
             var row = new ItemLoaded { itemName = itemName, itemClass = itemClass.ToString() };
             switch (itemClass) {
                 case ItemClass.Clothes:
-                    InitItem<ClothesItem>(temp as ClothesItem, row);
+                    InitItem<ClothesItem>(item as ClothesItem, row);
                     break;
                 case ItemClass.Food:
-                    InitItem<FoodItem>(temp as FoodItem, row);
+                    InitItem<FoodItem>(item as FoodItem, row);
                     break;
                 case ItemClass.Weapon:
-                    InitItem<WeaponItem>(temp as WeaponItem, row);
+                    InitItem<WeaponItem>(item as WeaponItem, row);
                     break;
                 case ItemClass.Others:
-                    InitItem<OtherItem>(temp as OtherItem, row);
+                    InitItem<OtherItem>(item as OtherItem, row);
                     break;
             }
         }
@@ -83,30 +83,30 @@ public class Parser : ScriptableObject {
                 // A recipe is only updated when an item of the same name exists, because that item
                 // becomes its result.
                 if (ItemsSetup.Instance.GetStatsByName(loadedData[i].name) != null) {
-                    var temp = ItemsSetup.Instance.GetRecipeByName(loadedData[i].name);
-                    if (temp != null) {
-                        InitRecipe(temp, loadedData[i]);
+                    var recipe = ItemsSetup.Instance.GetRecipeByName(loadedData[i].name);
+                    if (recipe != null) {
+                        InitRecipe(recipe, loadedData[i]);
                     }
                 }
             }
         }
     }
 
-    public void InitItem<T>(T temp, ItemLoaded data) where T : GeneralItem {
-        temp.itemName = data.itemName;
-        temp.itemClass = (ItemClass)Enum.Parse(typeof(ItemClass), data.itemClass);
-        temp.usingType = (ItemUsingType)Enum.Parse(typeof(ItemUsingType), data.usingType);
-        temp.buildMode = (buildMode)Enum.Parse(typeof(buildMode), data.buildMode);
-        temp.countInStack = data.countInStack;
-        temp.Grade = (itemsGrade)Enum.Parse(typeof(itemsGrade), data.Grade);
+    public void InitItem<T>(T item, ItemLoaded data) where T : GeneralItem {
+        item.itemName = data.itemName;
+        item.itemClass = (ItemClass)Enum.Parse(typeof(ItemClass), data.itemClass);
+        item.usingType = (ItemUsingType)Enum.Parse(typeof(ItemUsingType), data.usingType);
+        item.buildMode = (buildMode)Enum.Parse(typeof(buildMode), data.buildMode);
+        item.countInStack = data.countInStack;
+        item.Grade = (itemsGrade)Enum.Parse(typeof(itemsGrade), data.Grade);
     }
 
-    public void InitRecipe(Recipe temp, RecipeLoaded data) {
-        temp.name = data.name;
-        temp.result = ItemsSetup.Instance.GetStatsByName(data.name);
-        temp.craftTime = data.craftTime;
-        temp.LvlNeed = data.lvlNeed;
-        temp.recList = (RecipeList)Enum.Parse(typeof(RecipeList), data.screen);
+    public void InitRecipe(Recipe recipe, RecipeLoaded data) {
+        recipe.name = data.name;
+        recipe.result = ItemsSetup.Instance.GetStatsByName(data.name);
+        recipe.craftTime = data.craftTime;
+        recipe.LvlNeed = data.lvlNeed;
+        recipe.recList = (RecipeList)Enum.Parse(typeof(RecipeList), data.screen);
 
         // Ingredient names, counts and required items are '/'-separated lists; counts must have at
         // least as many entries as ingredients, e.g. "Wood/Stone" with "3/2".
@@ -114,21 +114,21 @@ public class Parser : ScriptableObject {
         String[] counts = data.counts.Trim().Split('/');
         String[] needs = data.needs.Trim().Split('/');
 
-        temp.ingredients = new CraftingIngredient[ingridients.Length];
+        recipe.ingredients = new CraftingIngredient[ingridients.Length];
         for (int i = 0; i < ingridients.Length; i++) {
-            temp.ingredients[i] = new CraftingIngredient();
-            temp.ingredients[i].type = ItemsSetup.Instance.GetStatsByName(ingridients[i]);
+            recipe.ingredients[i] = new CraftingIngredient();
+            recipe.ingredients[i].type = ItemsSetup.Instance.GetStatsByName(ingridients[i]);
             // Convert.ToInt32 throws on a non-numeric count.
-            temp.ingredients[i].count = Convert.ToInt32(counts[i]);
+            recipe.ingredients[i].count = Convert.ToInt32(counts[i]);
         }
 
 
         // An empty needs cell splits into one empty string; that case leaves needItems as it was.
         if (needs[0] != string.Empty) {
-            temp.needItems = new GeneralItem[needs.Length];
+            recipe.needItems = new GeneralItem[needs.Length];
             for (int i = 0; i < needs.Length; i++) {
                 try {
-                    temp.needItems[i] = ItemsSetup.Instance.GetStatsByName(needs[i]);
+                    recipe.needItems[i] = ItemsSetup.Instance.GetStatsByName(needs[i]);
                 } catch {
                     Debug.Log("miss object" + needs[i]);
                 }
@@ -144,31 +144,31 @@ public class Parser : ScriptableObject {
         List<ParseLootElement> returnData = new List<ParseLootElement>();
 
         for (int i = 0; i < lootTable.Length; i++) {
-            ParseLootElement temp = new ParseLootElement();
+            ParseLootElement element = new ParseLootElement();
 
-            temp.tableTag = lootTable[i].tableTag;
-            temp.armorS = lootTable[i].armorS;
-            temp.armorW = lootTable[i].armorW;
-            temp.health = lootTable[i].health;
+            element.tableTag = lootTable[i].tableTag;
+            element.armorS = lootTable[i].armorS;
+            element.armorW = lootTable[i].armorW;
+            element.health = lootTable[i].health;
             //заполняем массивы
 
             String[] lootList = lootTable[i].lootList.Split('/');
             String[] minCount = lootTable[i].minCount.Split('/');
             String[] maxCount = lootTable[i].maxCount.Split('/');
             String[] probability = lootTable[i].probability.Split('/');
-            temp.lootList = new List<Loot>();
+            element.lootList = new List<Loot>();
             for (int j = 0; j < lootList.Length; j++) {
-                Loot t = new Loot();
+                Loot loot = new Loot();
 
                 // Chance is an integer from the table, e.g. "50/10" gives chances 50 and 10 to the
                 // first two items.
-                t.chance = Convert.ToInt32(probability[j]);
-                t.itemObj = ItemsSetup.Instance.GetStatsByName(lootList[j]);
-                t.minCount = Convert.ToInt16(minCount[j]);
-                t.maxCount = Convert.ToInt16(maxCount[j]);
-                temp.lootList.Add(t);
+                loot.chance = Convert.ToInt32(probability[j]);
+                loot.itemObj = ItemsSetup.Instance.GetStatsByName(lootList[j]);
+                loot.minCount = Convert.ToInt16(minCount[j]);
+                loot.maxCount = Convert.ToInt16(maxCount[j]);
+                element.lootList.Add(loot);
             }
-            returnData.Add(temp);
+            returnData.Add(element);
         }
         return returnData;
     }
